@@ -1,0 +1,38 @@
+namespace Lanvoza.Assistant.Common
+{
+    /// <summary>
+    /// 商品搜索类实体
+    /// </summary>
+    public class ProductQuery
+    {
+        private string producName;
+
+        public string ProductName
+        {
+            get { return producName; }
+            set { producName = value; }
+        }
+        private string sku;
+
+        public string SKU
+        {
+            get { return sku; }
+            set { sku = value; }
+        }
+        private int? categoryId;
+
+        public int? CategoryId
+        {
+            get { return categoryId; }
+            set { categoryId = value; }
+        }
+
+        private int? brandId;
+
+        public int? BrandId
+        {
+            get { return brandId; }
+            set { brandId = value; }
+        }
+    }
+}
