@@ -1,0 +1,13 @@
+// PLACEHOLDER: constructor only, so that MainForm compiles; the dialog is being written.
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace Lanvoza.Assistant
+{
+    public class AboutBox : Form
+    {
+        public AboutBox()
+        {
+        }
+    }
+}
