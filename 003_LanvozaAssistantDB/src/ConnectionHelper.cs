@@ -11,21 +11,21 @@ namespace Lanvoza.Assistant.DB
 
         public static OleDbConnection GetSystemConnection()
         {
-            string mdbPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "system\\Assistant.mdb";
+            string mdbPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "system/Assistant.mdb";
             OleDbConnection conn = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + mdbPath);
             return conn;
         }
 
         public static OleDbConnection GetShopConnection(string shopname)
         {
-            string mdbPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop\\" + shopname + "\\Data.mdb";
+            string mdbPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopname + "/Data.mdb";
             OleDbConnection conn = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + mdbPath);
             return conn;
         }
 
         public static string GetShopConnectionString(string shopname)
         {
-            string mdbPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + string.Format("shop\\{0}\\Data.mdb",shopname);
+            string mdbPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + string.Format("shop/{0}/Data.mdb",shopname);
             return string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Persist Security Info=False;",mdbPath);
         }
 

@@ -42,7 +42,7 @@ namespace Lanvoza.Assistant.Logic
             if (!Directory.Exists(imagePath))
                 Directory.CreateDirectory(imagePath);
 
-            File.Copy(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"template\Template.mdb", dataFileName, true);
+            File.Copy(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "template/Template.mdb", dataFileName, true);
 
             using (StreamWriter writer = new StreamWriter(new FileStream(descriptionFilename, FileMode.OpenOrCreate, FileAccess.Write, FileShare.None), Encoding.Default))
             {
@@ -177,7 +177,7 @@ namespace Lanvoza.Assistant.Logic
                 if (filename.EndsWith(".tbi"))
                     filename = filename.Replace(".tbi", ".jpg");
                 if (filename.EndsWith(""))
-                    filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"shop\" + shopName + @"\images\" + filename;
+                    filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopName + "/images/" + filename;
 
                 File.Copy(product.InFocusImageUrl, filename, true);
 
@@ -191,7 +191,7 @@ namespace Lanvoza.Assistant.Logic
 
         public static bool AddPPProduct(string shopName, string imgPath, ProductInfo product)
         {
-            string inFocusImageUrl = string.Format(@"{0}\{1}", imgPath, product.InFocusImageUrl);
+            string inFocusImageUrl = string.Format("{0}/{1}", imgPath, product.InFocusImageUrl);
             if (!string.IsNullOrEmpty(product.InFocusImageUrl) && File.Exists(inFocusImageUrl))
             {
                 FileInfo file = new FileInfo(inFocusImageUrl);
@@ -199,7 +199,7 @@ namespace Lanvoza.Assistant.Logic
                 string fileName = Guid.NewGuid().ToString("N", CultureInfo.InvariantCulture) + ".jpg";
                 string filename = "";
                 if (file.Name.ToLower().EndsWith(""))
-                    filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"shop\" + shopName + @"\images\" + fileName;
+                    filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopName + "/images/" + fileName;
 
                 File.Copy(inFocusImageUrl, filename, true);
 
@@ -220,7 +220,7 @@ namespace Lanvoza.Assistant.Logic
                 string fileName = Guid.NewGuid().ToString("N", CultureInfo.InvariantCulture) + ".jpg";
                 string filename = "";
                 if (file.Name.ToLower().EndsWith(""))
-                    filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"shop\" + shopName + @"\images\" + fileName;
+                    filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopName + "/images/" + fileName;
 
                 File.Copy(product.InFocusImageUrl, filename, true);
 
@@ -245,7 +245,7 @@ namespace Lanvoza.Assistant.Logic
                         string fileName = Guid.NewGuid().ToString("N", CultureInfo.InvariantCulture) + ".jpg";
                         string filename = "";
                         if (file.Name.ToLower().EndsWith(""))
-                            filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"shop\" + shopName + @"\images\" + fileName;
+                            filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopName + "/images/" + fileName;
 
                         product.InFocusImageUrl = filename;
                     }
@@ -490,7 +490,7 @@ namespace Lanvoza.Assistant.Logic
                 imageUrl = shop.ServiceUrl.Substring(0, shop.ServiceUrl.Length - 8) + imageUrl;
 
             string filename = imageUrl.Substring(imageUrl.LastIndexOfAny(new char[] { '/', '\\' }) + 1);
-            string imageFolder = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"shop\" + shop.ShopName + @"\images\";
+            string imageFolder = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shop.ShopName + "/images/";
             string destFilename = imageFolder + filename;
 
             try
@@ -536,7 +536,7 @@ namespace Lanvoza.Assistant.Logic
                     byte[] buffer = new byte[fileStream.Length];
                     fileStream.Read(buffer, 0, (int)fileStream.Length);
 
-                    return hs.UploadProductImage(buffer, filepath.Substring(filepath.LastIndexOf("\\") + 1));
+                    return hs.UploadProductImage(buffer, filepath.Substring(filepath.LastIndexOf("/") + 1));
                 }
             }
             catch
@@ -557,7 +557,7 @@ namespace Lanvoza.Assistant.Logic
                     byte[] buffer = new byte[fileStream.Length];
                     fileStream.Read(buffer, 0, (int)fileStream.Length);
 
-                    return hs.UploadAlbumImage(buffer, filepath.Substring(filepath.LastIndexOf("\\") + 1));
+                    return hs.UploadAlbumImage(buffer, filepath.Substring(filepath.LastIndexOf("/") + 1));
                 }
             }
             catch
