@@ -490,7 +490,7 @@ namespace Lanvoza.Assistant
 			productInfo.ThumbnailsUrl = productInfo.InFocusImageUrl;
 			// Upselling is the inverse of the stock checkbox.
 			productInfo.Upselling = !this.chkStock.Checked;
-			productInfo.DataFrom = ProductFrom.ebay;
+			productInfo.DataFrom = ProductFrom.Ebay;
 			return productInfo;
 		}
 		/// <summary>

@@ -331,7 +331,7 @@ namespace Lanvoza.Assistant
                 product.CategoryId = Convert.ToInt32(dropCategories.SelectedValue);
                 product.BrandId = Convert.ToInt32(dropBrandCategories.SelectedValue);
                 product.SupplierId = Convert.ToInt32(dropSuppliers.SelectedValue);
-                product.DataFrom = ProductFrom.LanvozaShop2;
+                product.DataFrom = ProductFrom.Lanvoza;
 
                 ShopHelper.AddProduct(this.currentShopname, product);
             }

@@ -164,7 +164,7 @@ namespace Lanvoza.Assistant
                     item.TypeId = productType;
                     if (!string.IsNullOrEmpty(this.Substring(csv[30])))
                     {
-                        string file = imagePath + "\\" + csv[30];
+                        string file = imagePath + "/" + csv[30];
                         if (File.Exists(file))
                         {
                             item.Description = File.ReadAllText(file, Encoding.GetEncoding("gb2312"));
@@ -188,7 +188,7 @@ namespace Lanvoza.Assistant
 
                     item.ThumbnailsUrl = this.Substring(csv[25]);
                     item.Upselling = !this.chkStock.Checked;
-                    item.DataFrom = ProductFrom.PaiPai;
+                    item.DataFrom = ProductFrom.Paipai;
 
                     list.Add(item);
                 }
@@ -224,7 +224,7 @@ namespace Lanvoza.Assistant
             item.SupplierId = supplierId;
             item.ThumbnailsUrl = this.Substring(match.Groups["f24"].Value);
             item.Upselling = !this.chkStock.Checked;
-            item.DataFrom = ProductFrom.PaiPai;
+            item.DataFrom = ProductFrom.Paipai;
             return item;
         }
 
@@ -236,13 +236,13 @@ namespace Lanvoza.Assistant
             this.productType = Convert.ToInt32(this.dropProductTypes.SelectedValue);
             FileInfo info = new FileInfo(this.csvFilename);
             string imagePath = info.DirectoryName;
-            if (Directory.Exists(string.Format("{0}\\{1}", imagePath, info.Name.Substring(0, info.Name.IndexOf('.')))))
+            if (Directory.Exists(string.Format("{0}/{1}", imagePath, info.Name.Substring(0, info.Name.IndexOf('.')))))
             {
-                imagePath = string.Format("{0}\\{1}", imagePath, info.Name.Substring(0, info.Name.IndexOf('.')));
+                imagePath = string.Format("{0}/{1}", imagePath, info.Name.Substring(0, info.Name.IndexOf('.')));
             }
-            else if (Directory.Exists(string.Format("{0}\\images", imagePath)))
+            else if (Directory.Exists(string.Format("{0}/images", imagePath)))
             {
-                imagePath = string.Format("{0}\\images", imagePath);
+                imagePath = string.Format("{0}/images", imagePath);
             }
             IList<ProductInfo> list = this.ParseProductList(imagePath);
             foreach (ProductInfo info3 in list)

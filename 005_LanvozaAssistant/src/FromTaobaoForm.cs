@@ -356,7 +356,7 @@ namespace Lanvoza.Assistant
                     // The folder is looked for next to the CSV, using the text up to the last
                     // backslash. If it is missing, answering Yes closes the dialog. Answering No
                     // carries on, and the import proceeds without that folder.
-                    if (!Directory.Exists(this.csvFilename.Substring(0, this.csvFilename.LastIndexOf(@"\") + 1) + "images") &&
+                    if (!Directory.Exists(this.csvFilename.Substring(0, this.csvFilename.LastIndexOf(@"/") + 1) + "images") &&
                         (MessageBox.Show("请确定你要导入的淘宝数据的图片文件夹为images,否则图片将不会导入到助理中,是否改名以后再导？", "导入", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) ==
                          DialogResult.Yes))
                     {
@@ -458,11 +458,11 @@ namespace Lanvoza.Assistant
 
                     // Ticking the stock box means the product is saved but not put on sale.
                     product.Upselling = !this.chkStock.Checked;
-                    product.DataFrom = ProductFrom.TAOBAO;
+                    product.DataFrom = ProductFrom.Taobao;
 
                     // Pictures are expected in the images folder beside the CSV, the same folder
                     // the Load handler looked for.
-                    string fileDirectory = this.csvFilename.Substring(0, this.csvFilename.LastIndexOf(@"\") + 1) + @"images\";
+                    string fileDirectory = this.csvFilename.Substring(0, this.csvFilename.LastIndexOf(@"/") + 1) + @"images/";
                     ShopHelper.AddProduct(this.currentShopname, fileDirectory, product);
                 }
             }

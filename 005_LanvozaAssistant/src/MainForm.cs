@@ -440,7 +440,7 @@ namespace Lanvoza.Assistant
                 IList<DataGridViewRow> selectedRows = new List<DataGridViewRow>();
                 foreach (DataGridViewRow row in this.dgProducts.Rows)
                 {
-                    if ((bool)row.Cells[0].FormattedValue)
+                    if (Convert.ToBoolean(row.Cells[0].FormattedValue))
                     {
                         selectedRows.Add(row);
                     }
@@ -651,7 +651,7 @@ namespace Lanvoza.Assistant
               
                 // Inverts each row, using the formatted value to read its state: a checked row
                 // becomes 0 and an unchecked row becomes 1.
-                row.Cells[0].Value = (bool)row.Cells[0].FormattedValue ? 0 : 1;
+                row.Cells[0].Value = Convert.ToBoolean(row.Cells[0].FormattedValue) ? 0 : 1;
                
                 this.dgProducts.EndEdit();
                

@@ -204,13 +204,13 @@ namespace Lanvoza.Assistant
         private void btnDelete_Click(object sender, EventArgs e)
         {
             // The local folder is removed only after DeleteShop reports success; its path is
-            // ApplicationBase plus "shop\" plus the shop name.
+            // ApplicationBase plus "shop/" plus the shop name.
             if (LocalHelper.DeleteShop(txtShopName.Text.Trim()))
             {
-                if (Directory.Exists(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"shop\" + txtShopName.Text.Trim() + @"\"))
+                if (Directory.Exists(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"shop/" + txtShopName.Text.Trim() + @"/"))
                 {
                     // The recursive flag also removes every file and subfolder inside it.
-                    System.IO.Directory.Delete(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"shop\" + txtShopName.Text.Trim(), true);
+                    System.IO.Directory.Delete(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + @"shop/" + txtShopName.Text.Trim(), true);
                 }
 
                 this.BindShops();

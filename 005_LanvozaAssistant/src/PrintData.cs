@@ -109,9 +109,9 @@ namespace Lanvoza.Assistant
         private bool UnzipFile(string file)
         {
             //清除上一次解压包
-            if (Directory.Exists(appPath + "\\Data"))
+            if (Directory.Exists(appPath + "/Data"))
             {
-                string[] dirs = Directory.GetDirectories(appPath + "\\Data");
+                string[] dirs = Directory.GetDirectories(appPath + "/Data");
                 foreach(string dir in dirs)
                 {
                     try
@@ -126,7 +126,7 @@ namespace Lanvoza.Assistant
                 }
             }
             _flag = DateTime.Now.ToString("yyyyMMddHHmmss");
-            string extractPath = string.Format("{0}\\Data\\{1}", appPath, _flag);
+            string extractPath = string.Format("{0}/Data/{1}", appPath, _flag);
             if (!Directory.Exists(extractPath))
             {
                 Directory.CreateDirectory(extractPath);
@@ -144,7 +144,7 @@ namespace Lanvoza.Assistant
                             break;
                         }
 
-                        FileStream streamWriter = File.Create(string.Format("{0}\\{1}", extractPath, fileName));
+                        FileStream streamWriter = File.Create(string.Format("{0}/{1}", extractPath, fileName));
 
                         int size = 2048;
                         byte[] data = new byte[2048];
@@ -243,9 +243,9 @@ namespace Lanvoza.Assistant
         {
             try
             {
-                post_doc.Load(string.Format("{0}\\Data\\{1}\\post.xml", appPath,_flag));
+                post_doc.Load(string.Format("{0}/Data/{1}/post.xml", appPath,_flag));
                 //数据列属性
-                data_doc.Load(string.Format("{0}\\Data\\{1}\\orders.xml", appPath, _flag));
+                data_doc.Load(string.Format("{0}/Data/{1}/orders.xml", appPath, _flag));
                 PostCount = data_doc.SelectSingleNode("orders").ChildNodes.Count;
             }
             catch (Exception ex)
@@ -267,7 +267,7 @@ namespace Lanvoza.Assistant
             postNode = post_doc.SelectSingleNode("printer/pic");
             if (postNode != null)
             {
-                Image img = Image.FromFile(string.Format("{0}\\Data\\{1}\\{2}", appPath,_flag,postNode.InnerText));
+                Image img = Image.FromFile(string.Format("{0}/Data/{1}/{2}", appPath,_flag,postNode.InnerText));
                 scale = (float)(Convert.ToDecimal(img.Height) / ntxt_post_h.Value);
                 Graphics g = Graphics.FromImage(img);
 

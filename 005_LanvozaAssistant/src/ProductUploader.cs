@@ -111,7 +111,7 @@ namespace Lanvoza.Assistant
                     row.BeginEdit();
 
                     // 取得产品当前的来源
-                    from = ProductFrom.ItSelf;
+                    from = ProductFrom.Add;
                     if (row["DataFrom"] != DBNull.Value)
                         from = (ProductFrom)(int)row["DataFrom"];
 
@@ -164,7 +164,7 @@ namespace Lanvoza.Assistant
 
                     string productInfo = this.GetPorductInfo(row);
 
-                    if (from != ProductFrom.Assistant)
+                    if (from != ProductFrom.DownLoad)
                     {
                         // 调用Agent的UploadProduct上传产品信息
                         if (lanvozaServ.UploadProduct(productInfo, productskus, productAttributes, productImages))
@@ -175,7 +175,7 @@ namespace Lanvoza.Assistant
                             this.ItemUploadFailedEvent(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                         }
                     }
-                    else   // 对本来用助手添加的产品则调用UpdateProduct更新产品
+                    else   // 对从网店下载的产品则调用UpdateProduct更新产品
                     {
                         if (lanvozaServ.UpdateProduct(productInfo, productskus, productAttributes, productImages))
                             this.ItemUploadedEvent(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);

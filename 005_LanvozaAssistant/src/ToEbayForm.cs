@@ -241,9 +241,9 @@ namespace Lanvoza.Assistant
 
             // Date and time parts are not zero-padded, so 5 minutes 9 seconds end the name in 59
             // rather than 0509.
-            string exportFileName = selectedPath + string.Format("\\eb{0}{1}{2}{3}{4}{5}.csv", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
-            string exportFolder = selectedPath + "\\images";
-            string noticeFileName = selectedPath + "\\说明.txt";
+            string exportFileName = selectedPath + string.Format("/eb{0}{1}{2}{3}{4}{5}.csv", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
+            string exportFolder = selectedPath + "/images";
+            string noticeFileName = selectedPath + "/说明.txt";
             // The folder, CSV path, images folder and notes path go along with the shop name and
             // ids; the form closes once this returns.
             ShopHelper.SaveToEbayCSV(settings, currentShopname, productList, selectedPath, exportFileName, exportFolder, noticeFileName);

@@ -777,9 +777,9 @@ namespace Lanvoza.Assistant
             string folderName = this.exportFolderBrowser.SelectedPath;
             // The date and time parts are joined without padding or separators, so a time of
             // 9:05:03 contributes "953" to the name.
-            string taobaoCsvFilePath = folderName + string.Format("\\tb{0}{1}{2}{3}{4}{5}.csv", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
-            string imageFolderPath = folderName + "\\images";
-            string descFilePath = folderName + "\\说明.txt";
+            string taobaoCsvFilePath = folderName + string.Format("/tb{0}{1}{2}{3}{4}{5}.csv", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
+            string imageFolderPath = folderName + "/images";
+            string descFilePath = folderName + "/说明.txt";
 
             // The images folder and text file paths are only derived here; the save routine
             // receives them along with the folder itself.

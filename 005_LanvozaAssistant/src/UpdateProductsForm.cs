@@ -188,7 +188,7 @@ namespace Lanvoza.Assistant
             {
                     #region 修改分类
 
-                case UpdateType.UpdateCategory:
+                case UpdateType.Category:
                     {
                         this.Text = "批量修改商品分类";
                         this.tabControlUpdate.TabPages.RemoveByKey("tabPageBool");
@@ -203,7 +203,7 @@ namespace Lanvoza.Assistant
                     #endregion
 
                     #region 修改成本
-                case UpdateType.UpdateCostPrice:
+                case UpdateType.CostPrice:
                     {
                         this.Text = "批量修改成本价";
                         this.lblNewData.Text     = "将选中商品成本价调整为这里设定的数值";
@@ -223,7 +223,7 @@ namespace Lanvoza.Assistant
                     #endregion
 
                     #region 修改市场
-                case UpdateType.UpdateMarketPrice:
+                case UpdateType.MarketPrice:
                     {
                         this.Text = "批量修改市场价";
                         this.lblNewData.Text     = "将选中商品市场价调整为这里设定的数值";
@@ -238,7 +238,7 @@ namespace Lanvoza.Assistant
                     #endregion
 
                     #region 修改一口价
-                case UpdateType.UpdateSalePrice:
+                case UpdateType.SalePrice:
                     {
                         this.Text = "批量修改一口价";
 
@@ -254,7 +254,7 @@ namespace Lanvoza.Assistant
                     #endregion
 
                     #region 修改库存
-                case UpdateType.UpdateStock:
+                case UpdateType.Stock:
                     {
                         this.Text = "批量修改库存";
 
@@ -271,7 +271,7 @@ namespace Lanvoza.Assistant
                     #endregion
 
                     #region 修改重量
-                case UpdateType.UpdateWeight:
+                case UpdateType.Weight:
                     {
                         this.Text = "批量修改重量";
 
@@ -286,7 +286,7 @@ namespace Lanvoza.Assistant
                     #endregion
 
                     #region 是否热卖
-                case UpdateType.UpdateHotsale:
+                case UpdateType.Hotsale:
                     {
                         this.Text = "批量修改是否执卖";
 
@@ -300,7 +300,7 @@ namespace Lanvoza.Assistant
                     #endregion
 
                     #region 是否最新
-                case UpdateType.UpdateLatest:
+                case UpdateType.Latest:
                     {
                         this.Text = "批量修改是否最新";
 
@@ -313,7 +313,7 @@ namespace Lanvoza.Assistant
 
                     #region 是否推荐
 
-                case UpdateType.UpdateRecommended:
+                case UpdateType.Recommended:
                     {
                         this.Text = "批量修改是否推荐";
 
@@ -326,7 +326,7 @@ namespace Lanvoza.Assistant
                     #endregion
 
                     #region 是否特价
-                case UpdateType.UpdateSpecialOffer:
+                case UpdateType.SpecialOffer:
                     {
                         this.Text = "批量修改是否特价";
                         this.tabControlUpdate.TabPages.RemoveByKey("tabPageData");
@@ -337,7 +337,7 @@ namespace Lanvoza.Assistant
                     #endregion
 
                     #region 是否销售
-                case UpdateType.UpdateSale:
+                case UpdateType.Upselling:
                     {
                         this.Text = "批量修改是否销售";
                         this.tabControlUpdate.TabPages.RemoveByKey("tabPageData");
@@ -378,37 +378,37 @@ namespace Lanvoza.Assistant
             int result = 0;
             switch (this.updateType)
             {
-                case UpdateType.UpdateCategory:
+                case UpdateType.Category:
                     result = UpdateCategory();
                     break;
-                case UpdateType.UpdateCostPrice:
+                case UpdateType.CostPrice:
                     result = UpdatePrice(COSTPRICE);
                     break;
-                case UpdateType.UpdateMarketPrice:
+                case UpdateType.MarketPrice:
                     result = UpdatePrice(MARKETPRICE);
                     break;
-                case UpdateType.UpdateSalePrice:
+                case UpdateType.SalePrice:
                     result = UpdatePrice(SALEPRICE);
                     break;
-                case UpdateType.UpdateStock:
+                case UpdateType.Stock:
                     result = UpdateStock();
                     break;
-                case UpdateType.UpdateWeight:
+                case UpdateType.Weight:
                     result = UpdateWeight();
                     break;
-                case UpdateType.UpdateHotsale:
+                case UpdateType.Hotsale:
                     result = UpdateHotsale();
                     break;
-                case UpdateType.UpdateLatest:
+                case UpdateType.Latest:
                     result = UpdateLatest();
                     break;
-                case UpdateType.UpdateRecommended:
+                case UpdateType.Recommended:
                     result = UpdateRecommended();
                     break;
-                case UpdateType.UpdateSpecialOffer:
+                case UpdateType.SpecialOffer:
                     result = UpdateSpecialOffer();
                     break;
-                case UpdateType.UpdateSale:
+                case UpdateType.Upselling:
                     result = UpdateUpselling();
                     break;
                 default:
@@ -455,22 +455,22 @@ namespace Lanvoza.Assistant
         private ComputerType GetComputerType(string computerString)
         {
             // The order of checks matters because the last branch is a catch-all: "/" and any
-            // unexpected text both become ComputerType.ComputerDivision.
+            // unexpected text both become ComputerType.Division.
             if (computerString.CompareTo("+") == 0)
             {
-                return ComputerType.ComputerAdd;
+                return ComputerType.Plus;
             }
             else if (computerString.CompareTo("-") == 0)
             {
-                return ComputerType.ComputerSubtraction;
+                return ComputerType.Minus;
             }
             else if (computerString.CompareTo("*") == 0)
             {
-                return ComputerType.ComputerMultiplication;
+                return ComputerType.Times;
             }
             else
             {
-                return ComputerType.ComputerDivision;
+                return ComputerType.Division;
             }
         }
         #endregion
@@ -507,7 +507,7 @@ namespace Lanvoza.Assistant
                 }
                 // New-value mode passes the integer with factor 0M and NoComputer. For example,
                 // "50" sends quantity 50, factor 0 and no operator.
-                result = ShopHelper.UpdateStocks(productList, quantity, 0M, ComputerType.NoComputer, this.currentShopname);
+                result = ShopHelper.UpdateStocks(productList, quantity, 0M, ComputerType.NewData, this.currentShopname);
             }
             else
             {
@@ -582,7 +582,7 @@ namespace Lanvoza.Assistant
                 }
                 // Blank input leaves weight null, so ShopHelper.UpdateWeight receives null with
                 // NoComputer; a value such as "300" is sent as 300.
-                result = ShopHelper.UpdateWeight(productList, weight, 0M, ComputerType.NoComputer, this.currentShopname);
+                result = ShopHelper.UpdateWeight(productList, weight, 0M, ComputerType.NewData, this.currentShopname);
             }
             else
             {
@@ -613,7 +613,7 @@ namespace Lanvoza.Assistant
         /// </summary>
         private int UpdateUpselling()
         {
-            // Runs for UpdateType.UpdateSale; the flag sent is whether the 是 (yes) radio button is
+            // Runs for UpdateType.Upselling; the flag sent is whether the 是 (yes) radio button is
             // checked.
             return ShopHelper.UpdateUpselling(productList, radYes.Checked,this.currentShopname);
         }
