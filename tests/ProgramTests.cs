@@ -68,6 +68,7 @@ namespace Lanvoza.Assistant.Tests
         {
             string file = this.Zip("slip.lanvoza", Post, Orders, true);
             string count = null, kind = null;
+            bool printInside = false;
             Image picture = null;
             RunMain(new[] { file }, DialogResult.OK, null, f =>
             {
@@ -76,10 +77,13 @@ namespace Lanvoza.Assistant.Tests
                 picture = TestShop.Get<PictureBox>(f, "pictureBox1").Image;
                 Assert.Equal(230m, TestShop.Get<NumericUpDown>(f, "ntxt_post_w").Value);
                 Assert.Equal(127m, TestShop.Get<NumericUpDown>(f, "ntxt_post_h").Value);
+                printInside = TestShop.Get<Control>(f, "btn_setting").Bottom <= f.ClientSize.Height;
                 f.Close();
             });
             Assert.Equal("2个", count);
             Assert.Equal("测试快递", kind);
+            // The bottom-anchored print button stays inside the window after it fits the picture.
+            Assert.True(printInside);
             // The slip's picture, with each field's name drawn in black at its position.
             Assert.Equal(new Size(300, 200), picture.Size);
             Assert.Equal(Color.White.ToArgb(), ((Bitmap)picture).GetPixel(20, 20).ToArgb());

@@ -321,6 +321,8 @@ namespace Lanvoza.Assistant
 
         private void pictureBox1_SizeChanged(object sender, EventArgs e)
         {
+            // Mono 按字体缩放窗体时也缩放了图片框（高不等于图片）：此时不改窗体大小，否则按钮和参数栏的底部锚距按缩回的窗体算，落到窗口外
+            if (pictureBox1.Height != pictureBox1.Image.Height) return;
             this.Size = new Size(pictureBox1.Image.Width, pictureBox1.Image.Height + 192);
         }
 
