@@ -34,67 +34,73 @@ namespace Lanvoza.Assistant
         /// Shows the chosen image; its ImageLocation is the only place the image path is kept, and
         /// btnSave_Click copies it into the product.
         /// </summary>
-        private PictureBox pictureProduct;
+        protected PictureBox pictureProduct;
         private Button btnDeleteImage;
         private Button btnOenDialog;
         private GroupBox groupBox3;
-        private CheckBox chkSpecialOffer;
-        private CheckBox chkRecommended;
-        private CheckBox chkHotsale;
-        private CheckBox chkLatest;
+        protected CheckBox chkSpecialOffer;
+        protected CheckBox chkRecommended;
+        protected CheckBox chkHotsale;
+        protected CheckBox chkLatest;
         private Label label17;
-        private RadioButton radNoUpselling;
-        private RadioButton radUpselling;
+        protected RadioButton radNoUpselling;
+        protected RadioButton radUpselling;
         private Label label13;
-        private TextBox txtMeta_Keywords;
+        protected TextBox txtMeta_Keywords;
         private Label label14;
-        private TextBox txtMeta_Description;
+        protected TextBox txtMeta_Description;
         private Label label15;
-        private TextBox txtTitle;
+        protected TextBox txtTitle;
         private Label label16;
-        private TextBox txtUnit;
+        protected TextBox txtUnit;
         private Label label10;
         private GroupBox groupBox2;
-        private TextBox txtSalePrice;
+        protected TextBox txtSalePrice;
         private Label label6;
-        private TextBox txtMarketPrice;
+        protected TextBox txtMarketPrice;
         private Label label7;
-        private TextBox txtCostPrice;
+        protected TextBox txtCostPrice;
         private Label label8;
         private GroupBox groupBox1;
-        private TextBox txtWeight;
+        protected TextBox txtWeight;
         private Label label12;
-        private TextBox txtQuantityLimit;
+        protected TextBox txtQuantityLimit;
         private Label label4;
-        private TextBox txtStock;
+        protected TextBox txtStock;
         private Label label3;
-        private TextBox txtSKU;
+        protected TextBox txtSKU;
         private Label label2;
-        private TextBox txtProductName;
+        protected TextBox txtProductName;
         private Label label1;
         private TabPage tabPage2;
         private OpenFileDialog openImageDialog;
         private GroupBox groupBox6;
         private GroupBox groupBox5;
-        private TextBox txtShortDescription;
+        protected TextBox txtShortDescription;
         private Button btnSave;
         /// <summary>
         /// Filled by LoadCategories; btnSave_Click reads SelectedIndex and SelectedValue from it to
         /// decide the category.
         /// </summary>
-        private ComboBox dropCategories;
+        protected ComboBox dropCategories;
         private Label label11;
         /// <summary>
         /// Hosts the editor page; btnSave_Click reads the long description from it through a script
         /// call rather than from a text box.
         /// </summary>
-        private WebBrowser webBrowserProductDescription;
+        protected WebBrowser webBrowserProductDescription;
         private Button btnCannel;
 
         /// <summary>
         /// 店铺名称
         /// </summary>
-        private string currentShopname;
+        protected string currentShopname;
+
+        /// <summary>
+        /// 原货号: the edited product's own item number, which the duplicate check skips; null
+        /// when adding.
+        /// </summary>
+        protected string productSKU;
 
         /// <summary>
         /// 构造方法
@@ -771,11 +777,12 @@ namespace Lanvoza.Assistant
                                                     for (int i = 0; i < skuList.Count; i++)
                                                     {
                                                         // Uses an exact, case-sensitive comparison against
-                                                        // every item number of the shop. For example,
+                                                        // every item number of the shop but the edited
+                                                        // product's own (productSKU). For example,
                                                         // "514742" already present means a message is shown
                                                         // and the method returns before any product is
                                                         // built.
-                                                        if (skuList[i] == this.txtSKU.Text)
+                                                        if (skuList[i] == this.txtSKU.Text && skuList[i] != this.productSKU)
                                                         {
                                                             MessageBox.Show("货号不能和其他商品的货号相同", "修改商品", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                                             return;
@@ -879,11 +886,11 @@ namespace Lanvoza.Assistant
                                                     // The time added is stored in UTC, not local time.
                                                     product.AddedDate = DateTime.UtcNow;
                                                     // Records that the product was created locally.
-                                                    product.DataFrom = ProductFrom.Local;
+                                                    product.DataFrom = ProductFrom.Add;
                                                     // Only a true result closes the form. Base.Owner
                                                     // must be a MainForm, so the form has to be shown
                                                     // with a MainForm as its owner, or the cast fails.
-                                                    if (ShopHelper.AddProduct(this.currentShopname, product))
+                                                    if (this.SaveProduct(product))
                                                     {
                                                         MainForm Form = (MainForm)base.Owner;
                                                         Form.LoadProducts();
@@ -905,6 +912,16 @@ namespace Lanvoza.Assistant
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// 保存商品: adds the product to the shop; EditProductForm updates its stored product instead.
+        /// </summary>
+        /// <param name="product">由窗体生成的商品</param>
+        /// <returns>是否保存成功</returns>
+        protected virtual bool SaveProduct(ProductInfo product)
+        {
+            return ShopHelper.AddProduct(this.currentShopname, product);
         }
 
         /// <summary>
