@@ -30,8 +30,17 @@ namespace Mono.WebKit
             return true;
         }
 
-        // Nothing is drawn, so there is nothing to size, show, hide, focus or free.
+        // Nothing is drawn, so there is nothing to size, show, hide, focus, redraw or free. Mono
+        // reloads (Refresh) when a modal window disables the form: the page keeps its content.
         public void Shutdown()
+        {
+        }
+
+        public void Reload()
+        {
+        }
+
+        public void Reload(ReloadOption option)
         {
         }
 
@@ -111,8 +120,6 @@ namespace Mono.WebKit
         public bool Back() { throw new NotSupportedException(); }
         public bool Forward() { throw new NotSupportedException(); }
         public void Home() { throw new NotSupportedException(); }
-        public void Reload() { throw new NotSupportedException(); }
-        public void Reload(ReloadOption option) { throw new NotSupportedException(); }
         public void Stop() { throw new NotSupportedException(); }
         public void Go(int index) { throw new NotSupportedException(); }
         public void Go(int index, bool relative) { throw new NotSupportedException(); }
