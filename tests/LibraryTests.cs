@@ -1,3 +1,4 @@
+extern alias db;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -111,7 +112,7 @@ namespace Lanvoza.Assistant.Tests
         public void ValidateUserComparesTheHashOfThePassword()
         {
             string system = "Data Source=" + ShopFolder.Base + "system/Assistant.mdb";
-            AccessHelps.ExecuteNonQuery(system, CommandType.Text, string.Format("INSERT INTO Managers (Username, [Password]) VALUES ('{0}', '{1}')", this.shop.Name, Cryptographer.HashPassword("s3cret")));
+            AccessHelps.ExecuteNonQuery(system, CommandType.Text, "INSERT INTO Managers (Username, [Password]) VALUES (@Username, @Password)", new db::System.Data.OleDb.OleDbParameter("@Username", this.shop.Name), new db::System.Data.OleDb.OleDbParameter("@Password", Cryptographer.HashPassword("s3cret")));
             try
             {
                 Assert.True(LocalHelper.ValidateUser(this.shop.Name, "s3cret"));
@@ -120,7 +121,7 @@ namespace Lanvoza.Assistant.Tests
             }
             finally
             {
-                AccessHelps.ExecuteNonQuery(system, CommandType.Text, "DELETE FROM Managers WHERE Username = '" + this.shop.Name + "'");
+                AccessHelps.ExecuteNonQuery(system, CommandType.Text, "DELETE FROM Managers WHERE Username = @Username", new db::System.Data.OleDb.OleDbParameter("@Username", this.shop.Name));
             }
         }
 
