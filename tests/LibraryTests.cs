@@ -18,8 +18,8 @@ namespace Lanvoza.Assistant.Tests
     /// </summary>
     public class LibraryTests : IDisposable
     {
-        private readonly ShopFolder shop = new ShopFolder();
-        private readonly string work = ShopFolder.Base + "libwork" + Guid.NewGuid().ToString("N").Substring(0, 8) + "/";
+        private readonly TestShop shop = new TestShop();
+        private readonly string work = TestShop.Output + "libwork" + Guid.NewGuid().ToString("N").Substring(0, 8) + "/";
 
         public LibraryTests()
         {
@@ -79,39 +79,41 @@ namespace Lanvoza.Assistant.Tests
         [Fact]
         public void ShopsAreCreatedReadUpdatedAndDeleted()
         {
-            ShopInfo info = new ShopInfo { ShopName = this.shop.Name, ServiceUrl = "http://127.0.0.1:1/api.asmx", AdminName = "admin", Password = "pw", Key = "k", IV = "iv", DomainName = "127.0.0.1:1", ShopVersion = "1.0", Enabled = true, UseProxy = true, ProxyAddress = "proxy", ProxyPort = 8080 };
+            // A shop row of its own: the test shop already has one under its name.
+            string name = "crud" + this.shop.Name;
+            ShopInfo info = new ShopInfo { ShopName = name, ServiceUrl = "http://127.0.0.1:1/api.asmx", AdminName = "admin", Password = "pw", Key = "k", IV = "iv", DomainName = "127.0.0.1:1", ShopVersion = "1.0", Enabled = true, UseProxy = true, ProxyAddress = "proxy", ProxyPort = 8080 };
             bool deleted = false;
             Assert.True(LocalHelper.CreateShop(info));
             try
             {
-                ShopInfo read = LocalHelper.GetShopInfo(this.shop.Name);
+                ShopInfo read = LocalHelper.GetShopInfo(name);
                 Assert.True(read.ShopId > 0);
                 Assert.Equal("admin", read.AdminName);
                 Assert.Equal("proxy", read.ProxyAddress);
                 Assert.Equal(8080, read.ProxyPort);
                 Assert.Null(read.ProxyUsername);
-                Assert.True(LocalHelper.GetAllShop().ContainsKey(this.shop.Name));
+                Assert.True(LocalHelper.GetAllShop().ContainsKey(name));
 
                 read.AdminName = "owner";
                 read.UseProxy = false;
                 Assert.True(LocalHelper.UpdateShop(read));
-                ShopInfo updated = LocalHelper.GetShopInfo(this.shop.Name);
+                ShopInfo updated = LocalHelper.GetShopInfo(name);
                 Assert.Equal("owner", updated.AdminName);
                 Assert.False(updated.UseProxy);
                 Assert.Null(updated.ProxyAddress);
             }
             finally
             {
-                deleted = LocalHelper.DeleteShop(this.shop.Name);
+                deleted = LocalHelper.DeleteShop(name);
             }
             Assert.True(deleted);
-            Assert.Null(LocalHelper.GetShopInfo(this.shop.Name));
+            Assert.Null(LocalHelper.GetShopInfo(name));
         }
 
         [Fact]
         public void ValidateUserComparesTheHashOfThePassword()
         {
-            string system = "Data Source=" + ShopFolder.Base + "system/Assistant.mdb";
+            string system = "Data Source=" + TestShop.Output + "system/Assistant.mdb";
             AccessHelps.ExecuteNonQuery(system, CommandType.Text, "INSERT INTO Managers (Username, [Password]) VALUES (@Username, @Password)", new db::System.Data.OleDb.OleDbParameter("@Username", this.shop.Name), new db::System.Data.OleDb.OleDbParameter("@Password", Cryptographer.HashPassword("s3cret")));
             try
             {
