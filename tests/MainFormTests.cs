@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using Lanvoza.Assistant.Logic;
@@ -8,7 +10,8 @@ namespace Lanvoza.Assistant.Tests
 {
     /// <summary>
     /// The main window's delete menu (product alone, product with its pictures) on checked grid
-    /// rows, and the checks its product actions make first. Runs under Xvfb.
+    /// rows, the checks its product actions make first, and switching or deleting the open shop.
+    /// Runs under Xvfb.
     /// </summary>
     public class MainFormTests : System.IDisposable
     {
@@ -57,6 +60,46 @@ namespace Lanvoza.Assistant.Tests
             }
             Assert.Null(ShopHelper.GetProduct(id, this.shop.Name));
             Assert.False(File.Exists(stored));
+        }
+
+        [Fact]
+        public void OpeningAnotherShopListsAllItsProductsWhateverCategoryWasPicked()
+        {
+            DataTable categories = new DataTable("Categories");
+            foreach (string column in new[] { "CategoryId", "ParentCategoryId", "Depth", "DisplaySequence" })
+                categories.Columns.Add(column, typeof(int));
+            categories.Columns.Add("CategoryName", typeof(string));
+            categories.Rows.Add(7, DBNull.Value, 1, 1, "旅行箱");
+            DataSet set = new DataSet();
+            set.Tables.Add(categories);
+            ShopHelper.UpdateCategories(set, this.shop.Name);
+            using (TestShop other = new TestShop())
+            {
+                other.Add("乙", 1m);
+                using (MainForm main = this.shop.OpenMain())
+                {
+                    TreeView tree = TestShop.Get<TreeView>(main, "tvCategories");
+                    TestShop.Call(main, "tvCategories_NodeMouseClick", tree, new TreeNodeMouseClickEventArgs(tree.Nodes[0].Nodes[0], MouseButtons.Left, 1, 0, 0));
+                    TestShop.Call(main, "LoadShop", other.Name);
+                    Assert.Equal(new[] { "乙" }, TestShop.Names(main));
+                }
+            }
+        }
+
+        [Fact]
+        public void DeletingTheOpenShopDisablesTheShopActions()
+        {
+            using (TestShop other = new TestShop())
+            using (MainForm main = this.shop.OpenMain())
+            {
+                TestShop.Call(main, "CreateShopMenu", LocalHelper.GetAllShop());
+                Assert.True(TestShop.Get<ToolStripItem>(main, "toolSelectProduct").Enabled);
+                LocalHelper.DeleteShop(this.shop.Name);
+                TestShop.Drive(main, "manageShopMenuItem_Click");
+                Assert.Null(TestShop.Get<string>(main, "currentShopName"));
+                Assert.False(TestShop.Get<ToolStripItem>(main, "toolSelectProduct").Enabled);
+                Assert.False(TestShop.Get<ToolStripItem>(main, "addProduct").Enabled);
+            }
         }
 
         [Fact]

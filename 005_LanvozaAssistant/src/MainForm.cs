@@ -173,6 +173,7 @@ namespace Lanvoza.Assistant
                 if (this.IsShopLoaded && !shopList.ContainsKey(this.currentShopName))
                 {
                     this.UnloadShop();
+                    this.UpdateControlStatus();
                 }
 
                 // Removes the shop items from the end back to index 3, so earlier indexes stay
@@ -309,12 +310,17 @@ namespace Lanvoza.Assistant
 
             // The tree must be cleared first, because LoadCategories always adds a new root.
             this.tvCategories.Nodes.Clear();
+            // Under Mono the selection outlives Clear; see UnloadShop.
+            this.tvCategories.SelectedNode = null;
             this.LoadCategories(this.currentShopName);
         }
 
         private void UnloadShop()
         {
             this.tvCategories.Nodes.Clear();
+            // Mono keeps the removed node as SelectedNode (Windows drops it), so LoadProducts would
+            // filter the next shop by this shop's category.
+            this.tvCategories.SelectedNode = null;
             this.dgProducts.DataSource = null;
             // Setting the name to null makes IsShopLoaded false, which every action checks.
             this.currentShopName = null;
