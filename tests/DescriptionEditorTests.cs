@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Reflection;
@@ -30,21 +31,25 @@ namespace Lanvoza.Assistant.Tests
         }
 
         [Fact]
-        public void AddProductStoresTheEditorPagesContent()
+        public void AddProductStoresTheEditorPagesContentAfterAMessage()
         {
-            Drive("addProduct_Click", EventArgs.Empty, form =>
+            List<string> messages = Drive("addProduct_Click", EventArgs.Empty, form =>
             {
+                Page(form).InvokeScript("SetContents", new object[] { "<p>新描述</p>" });
+                // A message box disables the form, and Mono then reloads the editor page.
+                Save(form);
                 Get<TextBox>(form, "txtProductName").Text = "描述测试商品";
                 Get<TextBox>(form, "txtStock").Text = "5";
                 Get<TextBox>(form, "txtSalePrice").Text = "9.5";
+                Save(form);
             });
 
+            Assert.Equal(new[] { "请输入商品名称" }, messages);
             DataTable products = ShopHelper.GetProducts(ShopName, new ProductQuery()).Tables[0];
             Assert.Equal(1, products.Rows.Count);
             ProductInfo product = ShopHelper.GetProduct((int)products.Rows[0]["ProductId"], ShopName);
             Assert.Equal("描述测试商品", product.ProductName);
-            // The editable area of the shipped page starts empty.
-            Assert.Equal(string.Empty, product.Description);
+            Assert.Equal("<p>新描述</p>", product.Description);
         }
 
         [Fact]
@@ -63,10 +68,15 @@ namespace Lanvoza.Assistant.Tests
             Assert.True(ShopHelper.AddProduct(ShopName, added));
 
             // Double-clicks the product's row, as the owner does to edit it.
-            Drive("dgProducts_CellDoubleClick", new DataGridViewCellEventArgs(1, 0), form =>
+            List<string> messages = Drive("dgProducts_CellDoubleClick", new DataGridViewCellEventArgs(1, 0), form =>
             {
+                Get<TextBox>(form, "txtProductName").Text = string.Empty;
+                Save(form);
                 Get<TextBox>(form, "txtProductName").Text = "新名称";
+                Save(form);
             });
+
+            Assert.Equal(new[] { "请输入商品名称" }, messages);
 
             DataTable products = ShopHelper.GetProducts(ShopName, new ProductQuery()).Tables[0];
             ProductInfo product = ShopHelper.GetProduct((int)products.Rows[0]["ProductId"], ShopName);
@@ -75,11 +85,11 @@ namespace Lanvoza.Assistant.Tests
         }
 
         /// <summary>
-        /// Opens the shop in the main window and calls its handler; in the product form that opens,
-        /// waits for the editor page, fills the inputs, clicks save and closes the form if it is
-        /// still open. Fails on any message box.
+        /// Opens the shop in the main window and calls its handler; hands the product form that
+        /// opens to act, then closes the form if it is still open.
+        /// Message boxes are answered OK; returns their texts.
         /// </summary>
-        private static void Drive(string handler, EventArgs args, Action<Form> fill)
+        private static List<string> Drive(string handler, EventArgs args, Action<Form> act)
         {
             Exception error = null;
             using (MainForm main = new MainForm())
@@ -87,10 +97,7 @@ namespace Lanvoza.Assistant.Tests
             {
                 try
                 {
-                    WebBrowser browser = Get<WebBrowser>(form, "webBrowserProductDescription");
-                    Assert.True(ModalDriver.WaitUntil(() => browser.Document != null));
-                    fill(form);
-                    Get<Button>(form, "btnSave").PerformClick();
+                    act(form);
                 }
                 catch (Exception ex)
                 {
@@ -109,8 +116,22 @@ namespace Lanvoza.Assistant.Tests
                 {
                     throw error;
                 }
-                Assert.Empty(driver.Messages);
+                return driver.Messages;
             }
+        }
+
+        /// <summary>The editor page once it has loaded, as a user's click comes later.</summary>
+        private static HtmlDocument Page(Form form)
+        {
+            WebBrowser browser = Get<WebBrowser>(form, "webBrowserProductDescription");
+            Assert.True(ModalDriver.WaitUntil(() => browser.Document != null));
+            return browser.Document;
+        }
+
+        private static void Save(Form form)
+        {
+            Page(form);
+            Get<Button>(form, "btnSave").PerformClick();
         }
 
         private static T Get<T>(object target, string field)

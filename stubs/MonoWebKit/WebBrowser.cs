@@ -5,10 +5,11 @@
  * the program (Assembly.LoadWithPartialName) and its class Mono.WebKit.WebBrowser (public
  * parameterless constructor). It renders nothing and runs no script: it reads the local page it is
  * sent to, raises LoadFinished on the control's thread (so WebBrowser.Document appears and
- * DocumentCompleted fires), and answers IDocument.InvokeScript, which Mono calls as
- * eval ('Name(args)');, for the description editor page's two functions only: SetContents(html)
- * keeps the HTML it is given; GetContents() returns what the page's editable area
- * (the contenteditable element) holds: its content in the page, or what SetContents kept.
+ * DocumentCompleted fires), again on a reload with the page as it stands, and answers
+ * IDocument.InvokeScript, which Mono calls as eval ('Name(args)');, for the description editor
+ * page's two functions only: SetContents(html) keeps the HTML it is given; GetContents() returns
+ * what the page's editable area (the contenteditable element) holds: its content in the page, or
+ * what SetContents kept.
  * Members nothing calls throw NotSupportedException.
  */
 using System;
@@ -23,6 +24,7 @@ namespace Mono.WebKit
     {
         private Control host;
         private Document document;
+        private string loaded;
 
         public bool Load(IntPtr handle, int width, int height)
         {
@@ -30,18 +32,23 @@ namespace Mono.WebKit
             return true;
         }
 
-        // Nothing is drawn, so there is nothing to size, show, hide, focus, redraw or free. Mono
-        // reloads (Refresh) when a modal window disables the form: the page keeps its content.
+        // Nothing is drawn, so there is nothing to size, show, hide, focus, redraw or free.
         public void Shutdown()
         {
         }
 
+        /// <summary>
+        /// Mono's WebBrowser.Refresh (run when a modal window disables the form) drops its document
+        /// and calls this: the page comes back as loaded, keeping what its editable area holds.
+        /// </summary>
         public void Reload()
         {
+            this.Finish();
         }
 
         public void Reload(ReloadOption option)
         {
+            this.Finish();
         }
 
         public void FocusOut()
@@ -75,12 +82,19 @@ namespace Mono.WebKit
         {
             string path = url.StartsWith("file:", StringComparison.OrdinalIgnoreCase) ? new Uri(url).LocalPath : url;
             this.document = new Document(File.ReadAllText(path));
-            string loaded = new Uri(Path.GetFullPath(path)).AbsoluteUri;
+            this.loaded = new Uri(Path.GetFullPath(path)).AbsoluteUri;
+            this.Finish();
+        }
+
+        /// <summary>Raises LoadFinished for the loaded page later, on the control's thread.</summary>
+        private void Finish()
+        {
+            string uri = this.loaded;
             this.host.BeginInvoke(new MethodInvoker(delegate
             {
                 if (this.LoadFinished != null)
                 {
-                    this.LoadFinished(this, new LoadFinishedEventArgs(loaded));
+                    this.LoadFinished(this, new LoadFinishedEventArgs(uri));
                 }
             }));
         }
