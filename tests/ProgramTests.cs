@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using ICSharpCode.SharpZipLib.Zip;
@@ -24,7 +27,17 @@ namespace Lanvoza.Assistant.Tests
             + "<fontsize>16</fontsize><border>1</border><italic>0</italic><position>120:30:40:50</position></item></printer>";
         private const string Orders = "<orders><order><item><name>收货人</name><rename>张三</rename></item></order>"
             + "<order><item><name>收货人</name><rename>李四</rename></item></order></orders>";
+        // A slip as a shop makes one: a 920x508 JPEG (4 px a mm of 230x127 mm) and four fields, given
+        // as width:height:x:y in the picture's pixels.
+        private static readonly string[][] Fields =
+        {
+            new[] { "收货人", "200:30:100:80" }, new[] { "电话", "200:30:100:140" },
+            new[] { "地址", "360:30:100:200" }, new[] { "发货人", "200:30:560:80" },
+        };
         private readonly List<string> files = new List<string>();
+
+        [DllImport("gdiplus")]
+        private static extern int GdipGetPostScriptGraphicsContext(string file, int width, int height, double dpiX, double dpiY, out IntPtr graphics);
 
         public void Dispose()
         {
@@ -112,6 +125,132 @@ namespace Lanvoza.Assistant.Tests
                 driver.Messages.RemoveAt(0);
                 Assert.Equal(new[] { "数据文件出错，请打开新的数据文件！", "错误的文件格式！", "快递单数据为空，请打开新的数据文件！" }, driver.Messages);
             }
+        }
+
+        [Fact]
+        public void TheSlipPictureIsOnTheScreenWhenTheWindowOpens()
+        {
+            string file = this.Slip();
+            Color shown = Color.Empty, picture = Color.Empty;
+            RunMain(new[] { file }, DialogResult.OK, null, f =>
+            {
+                PictureBox box = TestShop.Get<PictureBox>(f, "pictureBox1");
+                picture = ((Bitmap)box.Image).GetPixel(40, 40);
+                Point at = box.PointToScreen(new Point(40, 40));
+                // What the window shows there, read back from the screen (not painted anew into a
+                // bitmap): the form paints now, the X server may take a moment to show it.
+                for (DateTime end = DateTime.Now.AddSeconds(3); DateTime.Now < end && !Near(shown, picture);)
+                {
+                    f.Refresh();
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(100);
+                    using (Bitmap screen = new Bitmap(1, 1))
+                    {
+                        using (Graphics g = Graphics.FromImage(screen))
+                            g.CopyFromScreen(at, Point.Empty, new Size(1, 1));
+                        shown = screen.GetPixel(0, 0);
+                    }
+                }
+                f.Close();
+            });
+            Assert.True(Near(shown, picture), "on the screen " + shown + ", in the picture " + picture);
+        }
+
+        [Fact]
+        public void EverySlipAndTheCalibrationPageCarryEveryFieldAtItsPlace()
+        {
+            Program.GetField("open_file").SetValue(null, this.Slip());
+            using (PrintData form = new PrintData())
+            {
+                // Two orders, two slips; then the calibration page with the fields' names and its rulers.
+                for (int slip = 0; slip < 3; slip++)
+                {
+                    List<PointF> origins = Print(form, slip < 2 ? "PrintPage" : "PrintAdjustPage");
+                    foreach (string[] field in Fields)
+                    {
+                        // The field's rectangle in points (4 px a mm, 72 points an inch): the text
+                        // starts at its left edge, its baseline lies inside it.
+                        float[] p = Array.ConvertAll(field[1].Split(':'), v => float.Parse(v, CultureInfo.InvariantCulture));
+                        float pt = 72 / 25.4f / 4;
+                        Assert.True(origins.Exists(o => Math.Abs(o.X - p[2] * pt) < 1 && o.Y > p[3] * pt && o.Y < (p[3] + p[1]) * pt),
+                            "page " + slip + ": no text at " + field[0] + "'s place; text at " + string.Join(", ", origins));
+                    }
+                    // The calibration page's ruler: each label under its tick (1/100 inch = 0.72 points).
+                    for (int i = 50; slip == 2 && i <= 900; i += 50)
+                        Assert.True(origins.Exists(o => Math.Abs(o.X - (i - 5) * 0.72f) < 1), "no ruler label " + i);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Prints one page of the form as Mono's printing does on Linux, without a printer: Mono's
+        /// StandardPrintController gets its Graphics from libgdiplus's PostScript context (the page
+        /// in points, Graphics.FromHdc on it); the printer then only turns that file into paper. Returns
+        /// where the page's text runs start, in points from the top left.
+        /// </summary>
+        private List<PointF> Print(PrintData form, string operation)
+        {
+            string ps = TestShop.Output + "page.ps";
+            this.files.Add(ps);
+            FieldInfo field = typeof(PrintData).GetField("operation", BindingFlags.Instance | BindingFlags.NonPublic);
+            field.SetValue(form, Enum.Parse(field.FieldType, operation));
+            IntPtr context;
+            Assert.Equal(0, GdipGetPostScriptGraphicsContext(ps, 906 * 72 / 100, 500 * 72 / 100, 300, 300, out context));
+            using (Graphics g = Graphics.FromHdc(context))
+            {
+                Rectangle page = new Rectangle(0, 0, 906, 500);
+                TestShop.Call(form, "print_doc_PrintPage", form, new PrintPageEventArgs(g, page, page, null));
+            }
+            // cairo writes each run of text as "a b c d x y Tm" (its start) and further runs in the
+            // same block as "tx ty Td" (moved in the text's own scale).
+            List<PointF> origins = new List<PointF>();
+            float[] m = null;
+            foreach (string line in File.ReadAllLines(ps))
+            {
+                string[] w = line.Split(' ');
+                if (w[w.Length - 1] == "Tm")
+                    m = Array.ConvertAll(w, v => v == "Tm" ? 0 : float.Parse(v, CultureInfo.InvariantCulture));
+                else if (w[w.Length - 1] == "Td" && m != null)
+                {
+                    float tx = float.Parse(w[0], CultureInfo.InvariantCulture), ty = float.Parse(w[1], CultureInfo.InvariantCulture);
+                    m[4] += tx * m[0] + ty * m[2];
+                    m[5] += tx * m[1] + ty * m[3];
+                }
+                else
+                    continue;
+                origins.Add(new PointF(m[4], m[5]));
+            }
+            return origins;
+        }
+
+        private static bool Near(Color a, Color b)
+        {
+            return Math.Abs(a.R - b.R) < 12 && Math.Abs(a.G - b.G) < 12 && Math.Abs(a.B - b.B) < 12;
+        }
+
+        private string Slip()
+        {
+            StringBuilder post = new StringBuilder("<printer><size>230:127</size><pic>bg.jpg</pic><kind>测试快递</kind>");
+            StringBuilder order = new StringBuilder("<order>");
+            for (int i = 0; i < Fields.Length; i++)
+            {
+                post.AppendFormat("<item><name>{0}_{1}</name><fontsize>16</fontsize><border>0</border><italic>0</italic><position>{2}</position></item>", Fields[i][0], i + 1, Fields[i][1]);
+                order.AppendFormat("<item><name>{0}</name><rename>{0}{1}</rename></item>", Fields[i][0], i);
+            }
+            string path = TestShop.Output + "jpeg.lanvoza";
+            this.files.Add(path);
+            using (ZipOutputStream zip = new ZipOutputStream(File.Create(path)))
+            using (Bitmap bg = new Bitmap(920, 508))
+            using (MemoryStream jpeg = new MemoryStream())
+            {
+                Entry(zip, "post.xml", Encoding.UTF8.GetBytes(post + "</printer>"));
+                Entry(zip, "orders.xml", Encoding.UTF8.GetBytes("<orders>" + order + "</order>" + order + "</order></orders>"));
+                using (Graphics g = Graphics.FromImage(bg))
+                    g.Clear(Color.FromArgb(250, 200, 120));
+                bg.Save(jpeg, ImageFormat.Jpeg);
+                Entry(zip, "bg.jpg", jpeg.ToArray());
+            }
+            return path;
         }
 
         /// <summary>

@@ -220,6 +220,14 @@ namespace Lanvoza.Assistant
         private void print_doc_PrintPage(object sender, PrintPageEventArgs e)
         {
             Graphics g = e.Graphics;
+            // Mono 打印（libgdiplus 输出 PostScript）时，DrawString 的位置不按页单位 1/100 英寸换算而当作点用，
+            // 矩形字串的裁剪框却照常换算，字便落到裁剪框外被丢掉或裁掉一截。改以点为单位再缩放 0.72，
+            // 字、裁剪框和线都落在原来 1/100 英寸的位置
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                g.PageUnit = GraphicsUnit.Point;
+                g.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
+            }
             int w, h;
             w = e.PageBounds.Width;
             h = e.PageBounds.Height;
@@ -267,7 +275,9 @@ namespace Lanvoza.Assistant
             postNode = post_doc.SelectSingleNode("printer/pic");
             if (postNode != null)
             {
-                Image img = Image.FromFile(string.Format("{0}/Data/{1}/{2}", appPath,_flag,postNode.InnerText));
+                // Mono：24 位的 JPEG 图盖满双缓冲的图片框时（窗体按图宽定大小，框不比图宽）在 X11 上画成空白，
+                // 窗口被遮住再露出才显示；复制成 32 位 ARGB 位图，窗口一打开就画出
+                Image img = new Bitmap(Image.FromFile(string.Format("{0}/Data/{1}/{2}", appPath,_flag,postNode.InnerText)));
                 scale = (float)(Convert.ToDecimal(img.Height) / ntxt_post_h.Value);
                 Graphics g = Graphics.FromImage(img);
 
