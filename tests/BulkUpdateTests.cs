@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Lanvoza.Assistant.Common;
@@ -22,17 +21,8 @@ namespace Lanvoza.Assistant.Tests
 
         public BulkUpdateTests()
         {
-            DataTable categories = new DataTable("Categories");
-            categories.Columns.Add("CategoryId", typeof(int));
-            categories.Columns.Add("CategoryName", typeof(string));
-            categories.Columns.Add("ParentCategoryId", typeof(int));
-            categories.Columns.Add("Depth", typeof(int));
-            categories.Columns.Add("DisplaySequence", typeof(int));
-            categories.Rows.Add(1, "箱包", DBNull.Value, 1, 1);
-            categories.Rows.Add(2, "钱包", DBNull.Value, 1, 2);
-            DataSet set = new DataSet();
-            set.Tables.Add(categories);
-            ShopHelper.UpdateCategories(set, this.shop.Name);
+            ShopHelper.UpdateCategories(TestShop.Lookup("Categories", "CategoryId", "CategoryName", "ParentCategoryId", "Depth", "DisplaySequence",
+                new object[] { 1, "箱包", DBNull.Value, 1, 1 }, new object[] { 2, "钱包", DBNull.Value, 1, 2 }), this.shop.Name);
             this.changed = this.shop.Add("甲", 10m);
             this.other = this.shop.Add("乙", 10m);
         }

@@ -37,9 +37,9 @@ namespace Lanvoza.Assistant.Tests
             shop.AdminName = shop.Password = shop.Key = shop.IV = shop.DomainName = shop.ShopVersion = "x";
             Assert.True(LocalHelper.CreateShop(shop));
 
-            ShopHelper.UpdateCategories(Lookup("Categories", "CategoryId", "CategoryName", "ParentCategoryId", "Depth", "DisplaySequence",
+            ShopHelper.UpdateCategories(TestShop.Lookup("Categories", "CategoryId", "CategoryName", "ParentCategoryId", "Depth", "DisplaySequence",
                 new object[] { 1, "箱包", DBNull.Value, 1, 1 }, new object[] { 2, "钱包", DBNull.Value, 1, 2 }), this.shopName);
-            ShopHelper.UpdateBrandCategories(Lookup("BrandCategories", "BrandId", "BrandName",
+            ShopHelper.UpdateBrandCategories(TestShop.Lookup("BrandCategories", "BrandId", "BrandName",
                 new object[] { 1, "甲牌" }, new object[] { 2, "乙牌" }), this.shopName);
             this.Add("红色手袋", "A-100", 1, 1);
             this.Add("蓝色钱包", "B-200", 2, 2);
@@ -220,25 +220,6 @@ namespace Lanvoza.Assistant.Tests
             Assert.True(ShopHelper.AddProduct(this.shopName, product));
             DataTable found = ShopHelper.GetProducts(this.shopName, new ProductQuery { SKU = sku }).Tables[0];
             this.ids[name] = (int)found.Rows[0]["ProductId"];
-        }
-
-        private static DataSet Lookup(string table, params object[] columnsThenRows)
-        {
-            DataTable data = new DataTable(table);
-            foreach (object item in columnsThenRows)
-            {
-                if (item is string)
-                {
-                    data.Columns.Add((string)item, ((string)item).EndsWith("Name") ? typeof(string) : typeof(int));
-                }
-                else
-                {
-                    data.Rows.Add((object[])item);
-                }
-            }
-            DataSet set = new DataSet();
-            set.Tables.Add(data);
-            return set;
         }
 
         private static T Get<T>(object target, string field)

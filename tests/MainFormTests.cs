@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Windows.Forms;
 using Lanvoza.Assistant.Logic;
@@ -65,14 +64,8 @@ namespace Lanvoza.Assistant.Tests
         [Fact]
         public void OpeningAnotherShopListsAllItsProductsWhateverCategoryWasPicked()
         {
-            DataTable categories = new DataTable("Categories");
-            foreach (string column in new[] { "CategoryId", "ParentCategoryId", "Depth", "DisplaySequence" })
-                categories.Columns.Add(column, typeof(int));
-            categories.Columns.Add("CategoryName", typeof(string));
-            categories.Rows.Add(7, DBNull.Value, 1, 1, "旅行箱");
-            DataSet set = new DataSet();
-            set.Tables.Add(categories);
-            ShopHelper.UpdateCategories(set, this.shop.Name);
+            ShopHelper.UpdateCategories(TestShop.Lookup("Categories", "CategoryId", "CategoryName", "ParentCategoryId", "Depth", "DisplaySequence",
+                new object[] { 7, "旅行箱", DBNull.Value, 1, 1 }), this.shop.Name);
             using (TestShop other = new TestShop())
             {
                 other.Add("乙", 1m);

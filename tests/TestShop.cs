@@ -67,6 +67,29 @@ namespace Lanvoza.Assistant.Tests
             return (int)found.Rows[0]["ProductId"];
         }
 
+        /// <summary>
+        /// A lookup table as the shop service sends it: column names first (those ending in Name
+        /// are text, the others Int32), then its rows.
+        /// </summary>
+        public static DataSet Lookup(string table, params object[] columnsThenRows)
+        {
+            DataTable data = new DataTable(table);
+            foreach (object item in columnsThenRows)
+            {
+                if (item is string)
+                {
+                    data.Columns.Add((string)item, ((string)item).EndsWith("Name") ? typeof(string) : typeof(int));
+                }
+                else
+                {
+                    data.Rows.Add((object[])item);
+                }
+            }
+            DataSet set = new DataSet();
+            set.Tables.Add(data);
+            return set;
+        }
+
         /// <summary>The main window with this shop open, as picking it from the shop menu leaves it.</summary>
         public MainForm OpenMain()
         {
