@@ -19,6 +19,7 @@ namespace Lanvoza.Assistant.Common
             {
                 if (!CheckInt(numberString.Substring(0, 1))) { return false; }
             }
+            if (numberString.IndexOf('.') != numberString.LastIndexOf('.')) { return false; }
             foreach (char chr in numberString)
             {
                 if (chr < '0' || chr > '9')
