@@ -300,6 +300,8 @@ namespace Lanvoza.Assistant.Tests
             Assert.Equal(new[] { "全部", "女装", "    裙子", "男装" }, ShopHelper.GetCategoryDatasource(this.shop.Name, "全部").Select(c => c.Name));
             string data = ConnectionHelper.GetShopConnectionString(this.shop.Name);
             Assert.Equal(2, AccessHelps.ExecuteScalar(data, CommandType.Text, "SELECT COUNT(*) FROM AttributeValues WHERE AttributeId = 6"));
+            // A failed query is an error, not a count of 0.
+            Assert.ThrowsAny<System.Data.Common.DbException>(() => AccessHelps.ExecuteScalar(data, CommandType.Text, "SELECT COUNT(*) FROM NoSuchTable"));
         }
 
         [Fact]

@@ -46,7 +46,7 @@ namespace Lanvoza.Assistant.DB {
                     return val;
                 }
                 catch( System.Data.Common.DbException ) {
-                    return 0;
+                    throw;
                 }
                 finally {
                     conn.Close( );

@@ -75,15 +75,21 @@ namespace Lanvoza.Assistant.DB
 
             oledbCommand.Connection = conn;
 
+            bool result;
+            try
+            {
+                conn.Open();
 
-            conn.Open();
+
+                result = oledbCommand.ExecuteNonQuery() == 1;
 
 
-            bool result = oledbCommand.ExecuteNonQuery() == 1;
-
-
-            oledbCommand.Parameters.Clear();
-            conn.Close();
+                oledbCommand.Parameters.Clear();
+            }
+            finally
+            {
+                conn.Close();
+            }
 
             return result;
         }
@@ -154,11 +160,17 @@ namespace Lanvoza.Assistant.DB
             oledbCommand.Parameters.Add("@ShopName", OleDbType.VarWChar, 255).Value = shopName;
             oledbCommand.Connection = conn;
 
+            try
+            {
+                conn.Open();
 
-            conn.Open();
 
-
-            return oledbCommand.ExecuteNonQuery() == 1;
+                return oledbCommand.ExecuteNonQuery() == 1;
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
 
         public static Dictionary<string, ShopInfo> GetAllShop()
@@ -242,9 +254,16 @@ namespace Lanvoza.Assistant.DB
             oledbCommand.Parameters.Add("@Username", OleDbType.VarWChar, 50).Value = username;
             oledbCommand.Parameters.Add("@Password", OleDbType.VarWChar, 255).Value = password;
             oledbCommand.Connection = conn;
-            conn.Open();
-            object obj = oledbCommand.ExecuteScalar();
-            return obj != null && obj != DBNull.Value;
+            try
+            {
+                conn.Open();
+                object obj = oledbCommand.ExecuteScalar();
+                return obj != null && obj != DBNull.Value;
+            }
+            finally
+            {
+                conn.Close();
+            }
         }
 
     }
