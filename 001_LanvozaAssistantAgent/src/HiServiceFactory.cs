@@ -9,7 +9,7 @@ namespace Lanvoza.Assistant.Agent
     {
         public static LanvozaService GetServiceInstance(ShopInfo shop)
         {            
-            LanvozaService lanvozaService = LanvozaService.Instance();
+            LanvozaService lanvozaService = new LanvozaService();
             UsernameToken credential = new UsernameToken(shop.AdminName, shop.Password, PasswordOption.SendPlainText);
             lanvozaService.Url = shop.ServiceUrl;
             lanvozaService.SoapVersion = SoapProtocolVersion.Default;
@@ -34,7 +34,7 @@ namespace Lanvoza.Assistant.Agent
 
         public static LanvozaService GetServiceInstance(string url, string username, string password, ProxyInfo proxy)
         {
-            LanvozaService lanvozaService = LanvozaService.Instance();
+            LanvozaService lanvozaService = new LanvozaService();
             UsernameToken credential = new UsernameToken(username, password, PasswordOption.SendPlainText);
             lanvozaService.Url = url;
             lanvozaService.SoapVersion = SoapProtocolVersion.Default;
