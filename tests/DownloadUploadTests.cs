@@ -57,6 +57,16 @@ namespace Lanvoza.Assistant.Tests
         }
 
         [Fact]
+        public void DownloaderWithoutHandlersStillSavesEveryProduct()
+        {
+            ProductDownloader downloader = new ProductDownloader();
+            downloader.ProductSet = this.Service().DownloadProducts("");
+            downloader.CurrentShop = LocalHelper.GetShopInfo(this.shop.Name);
+            downloader.StartDownload();
+            Assert.Equal(downloader.ProductSet.Tables[0].Rows.Count, ShopHelper.GetProducts(this.shop.Name, new ProductQuery()).Tables[0].Rows.Count);
+        }
+
+        [Fact]
         public void UploadSendsALocalProductThatComesBackFromTheShop()
         {
             string image = this.shop.Folder + "upload.jpg";

@@ -64,16 +64,16 @@ namespace Lanvoza.Assistant
                     LanvozaService service = HiServiceFactory.GetServiceInstance(shop);
                     if (!service.TestConnection())
                         continue;
-                    ItemUpdated(shop.ShopName, "供应商资料");
+                    ItemUpdated?.Invoke(shop.ShopName, "供应商资料");
                     ShopHelper.UpdateSuppliers(service.GetSuppliers(),shop.ShopName);
-                    ItemUpdated(shop.ShopName, "商品类型");
+                    ItemUpdated?.Invoke(shop.ShopName, "商品类型");
                     ShopHelper.UpdateProductTypes(service.GetProductTypes(), shop.ShopName);
-                    ItemUpdated(shop.ShopName, "品牌分类信息");
+                    ItemUpdated?.Invoke(shop.ShopName, "品牌分类信息");
                     ShopHelper.UpdateBrandCategories(service.GetBrandCategories(), shop.ShopName);
-                    ItemUpdated(shop.ShopName, "商品分类信息");
+                    ItemUpdated?.Invoke(shop.ShopName, "商品分类信息");
                     ShopHelper.UpdateCategories(service.GetCategories(), shop.ShopName);
                     
-                    ItemUpdated(shop.ShopName, "商品属性及属性值");
+                    ItemUpdated?.Invoke(shop.ShopName, "商品属性及属性值");
                    
                     ShopHelper.UpdateAttributes(service.GetAttributes(), shop.ShopName);
                     
@@ -83,7 +83,7 @@ namespace Lanvoza.Assistant
                     
                 }
             }
-            Finished();
+            Finished?.Invoke();
         }
 
         public void RunUpdateThread()

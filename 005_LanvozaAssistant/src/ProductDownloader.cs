@@ -146,22 +146,22 @@ namespace Lanvoza.Assistant
                     // incremented and the same fixed reason sent along with ProductName.
                     if (ShopHelper.DownloaderProduct(dataRow, dataTable2, dataTable3, dataTable4, this.CurrentShop.ShopName))
                     {
-                        this.itemDownloaded();
+                        this.itemDownloaded?.Invoke();
                     }
                     else
                     {
                         this.numberFailed++;
-                        this.itemDownloadFailed((string)dataRow["ProductName"], "将商品信息保存的到本地时失败");
+                        this.itemDownloadFailed?.Invoke((string)dataRow["ProductName"], "将商品信息保存的到本地时失败");
                     }
                 }
                 catch (Exception)
                 {
                     this.numberFailed++;
-                    this.itemDownloadFailed((string)dataRow["ProductName"], "将商品信息保存的到本地时失败");
+                    this.itemDownloadFailed?.Invoke((string)dataRow["ProductName"], "将商品信息保存的到本地时失败");
                 }
             }
             // Raised once, after the last row, with the running failure total.
-            this.finished(this.numberFailed);
+            this.finished?.Invoke(this.numberFailed);
         }
 
         public void RunDownloadThread()

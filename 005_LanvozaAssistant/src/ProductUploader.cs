@@ -168,32 +168,32 @@ namespace Lanvoza.Assistant
                     {
                         // 调用Agent的UploadProduct上传产品信息
                         if (lanvozaServ.UploadProduct(productInfo, productskus, productAttributes, productImages))
-                            this.ItemUploadedEvent(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
+                            this.ItemUploadedEvent?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                         else
                         {
                             numberFailed += 1;
-                            this.ItemUploadFailedEvent(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
+                            this.ItemUploadFailedEvent?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                         }
                     }
                     else   // 对从网店下载的产品则调用UpdateProduct更新产品
                     {
                         if (lanvozaServ.UpdateProduct(productInfo, productskus, productAttributes, productImages))
-                            this.ItemUploadedEvent(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
+                            this.ItemUploadedEvent?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                         else
                         {
                             numberFailed += 1;
-                            this.ItemUploadFailedEvent(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
+                            this.ItemUploadFailedEvent?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                         }
                     }
                 }
                 catch (Exception)
                 {
                     numberFailed += 1;
-                    this.ItemUploadFailedEvent(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
+                    this.ItemUploadFailedEvent?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                 }
             }
 
-            this.FinishedEvent(numberFailed);
+            this.FinishedEvent?.Invoke(numberFailed);
         }
 
         private string GetPorductInfo(DataRow productRow)
@@ -206,27 +206,27 @@ namespace Lanvoza.Assistant
             if (productRow["BrandId"] != DBNull.Value)
                  sbProductInfo.AppendFormat("BrandId={0}", (int)productRow["BrandId"]).AppendLine();
             if (productRow["SKU"] != DBNull.Value && !string.IsNullOrEmpty((string)productRow["SKU"]))
-                sbProductInfo.AppendFormat("SKU={0}", ((string)productRow["SKU"]).Replace("\r", "\\r\\n").Replace("\n", "\\r\\n").Replace("\r\n", "\\r\\n")).AppendLine();
+                sbProductInfo.AppendFormat("SKU={0}", ((string)productRow["SKU"]).Replace("\r\n", "\\r\\n").Replace("\r", "\\r\\n").Replace("\n", "\\r\\n")).AppendLine();
             if (productRow["SupplierId"] != DBNull.Value)
                 sbProductInfo.AppendFormat("SupplierId={0}",(int) productRow["SupplierId"]).AppendLine();
             if (productRow["ProductName"] != DBNull.Value&&!string.IsNullOrEmpty((string)productRow["ProductName"]) )
-                sbProductInfo.AppendFormat("ProductName={0}", ((string)productRow["ProductName"]).Replace("\r","\\r\\n").Replace("\n","\\r\\n").Replace("\r\n","\\r\\n")).AppendLine();
+                sbProductInfo.AppendFormat("ProductName={0}", ((string)productRow["ProductName"]).Replace("\r\n","\\r\\n").Replace("\r","\\r\\n").Replace("\n","\\r\\n")).AppendLine();
             if (productRow["ShortDescription"] != DBNull.Value && !string.IsNullOrEmpty((string)productRow["ShortDescription"]))
-                sbProductInfo.AppendFormat("ShortDescription={0}", ((string)productRow["ShortDescription"]).Replace("\r", "\\r\\n").Replace("\n", "\\r\\n").Replace("\r\n", "\\r\\n")).AppendLine();
+                sbProductInfo.AppendFormat("ShortDescription={0}", ((string)productRow["ShortDescription"]).Replace("\r\n", "\\r\\n").Replace("\r", "\\r\\n").Replace("\n", "\\r\\n")).AppendLine();
             if (productRow["Unit"] != DBNull.Value && !string.IsNullOrEmpty((string)productRow["Unit"]))
-                sbProductInfo.AppendFormat("Unit={0}", ((string)productRow["Unit"]).Replace("\r", "\\r\\n").Replace("\n", "\\r\\n").Replace("\r\n", "\\r\\n")).AppendLine();
+                sbProductInfo.AppendFormat("Unit={0}", ((string)productRow["Unit"]).Replace("\r\n", "\\r\\n").Replace("\r", "\\r\\n").Replace("\n", "\\r\\n")).AppendLine();
             if (productRow["Description"] != DBNull.Value && !string.IsNullOrEmpty((string)productRow["Description"]))
-                sbProductInfo.AppendFormat("Description={0}", ((string)productRow["Description"]).Replace("\r", "\\r\\n").Replace("\n", "\\r\\n").Replace("\r\n", "\\r\\n")).AppendLine();
+                sbProductInfo.AppendFormat("Description={0}", ((string)productRow["Description"]).Replace("\r\n", "\\r\\n").Replace("\r", "\\r\\n").Replace("\n", "\\r\\n")).AppendLine();
             if (productRow["Title"] != DBNull.Value && !string.IsNullOrEmpty((string)productRow["Title"]))
-                sbProductInfo.AppendFormat("Title={0}", ((string)productRow["Title"]).Replace("\r", "\\r\\n").Replace("\n", "\\r\\n").Replace("\r\n", "\\r\\n")).AppendLine();
+                sbProductInfo.AppendFormat("Title={0}", ((string)productRow["Title"]).Replace("\r\n", "\\r\\n").Replace("\r", "\\r\\n").Replace("\n", "\\r\\n")).AppendLine();
             if (productRow["Meta_Description"] != DBNull.Value && !string.IsNullOrEmpty((string)productRow["Meta_Description"]))
-                sbProductInfo.AppendFormat("Meta_Description={0}", ((string)productRow["Meta_Description"]).Replace("\r", "\\r\\n").Replace("\n", "\\r\\n").Replace("\r\n", "\\r\\n")).AppendLine();
+                sbProductInfo.AppendFormat("Meta_Description={0}", ((string)productRow["Meta_Description"]).Replace("\r\n", "\\r\\n").Replace("\r", "\\r\\n").Replace("\n", "\\r\\n")).AppendLine();
             if (productRow["Meta_Keywords"] != DBNull.Value && !string.IsNullOrEmpty((string)productRow["Meta_Keywords"]))
-                sbProductInfo.AppendFormat("Meta_Keywords={0}", ((string)productRow["Meta_Keywords"]).Replace("\r", "\\r\\n").Replace("\n", "\\r\\n").Replace("\r\n", "\\r\\n")).AppendLine();
+                sbProductInfo.AppendFormat("Meta_Keywords={0}", ((string)productRow["Meta_Keywords"]).Replace("\r\n", "\\r\\n").Replace("\r", "\\r\\n").Replace("\n", "\\r\\n")).AppendLine();
             if (productRow["ThumbnailsUrl"] != DBNull.Value && !string.IsNullOrEmpty((string)productRow["ThumbnailsUrl"]))
-                sbProductInfo.AppendFormat("ThumbnailsUrl={0}", ((string)productRow["ThumbnailsUrl"]).Replace("\r", "\\r\\n").Replace("\n", "\\r\\n").Replace("\r\n", "\\r\\n")).AppendLine();
+                sbProductInfo.AppendFormat("ThumbnailsUrl={0}", ((string)productRow["ThumbnailsUrl"]).Replace("\r\n", "\\r\\n").Replace("\r", "\\r\\n").Replace("\n", "\\r\\n")).AppendLine();
             if (productRow["InFocusImageUrl"] != DBNull.Value && !string.IsNullOrEmpty((string)productRow["InFocusImageUrl"]))
-                sbProductInfo.AppendFormat("InFocusImageUrl={0}", ((string)productRow["InFocusImageUrl"]).Replace("\r", "\\r\\n").Replace("\n", "\\r\\n").Replace("\r\n", "\\r\\n")).AppendLine();
+                sbProductInfo.AppendFormat("InFocusImageUrl={0}", ((string)productRow["InFocusImageUrl"]).Replace("\r\n", "\\r\\n").Replace("\r", "\\r\\n").Replace("\n", "\\r\\n")).AppendLine();
             sbProductInfo.AppendFormat("Recommended={0}",(bool) productRow["Recommended"]?"true":"false").AppendLine();
             sbProductInfo.AppendFormat("Latest={0}", (bool)productRow["Latest"]? "true" : "false").AppendLine();
             sbProductInfo.AppendFormat("Hotsale={0}", (bool)productRow["Hotsale"]? "true" : "false").AppendLine();
