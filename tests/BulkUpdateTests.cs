@@ -100,12 +100,14 @@ namespace Lanvoza.Assistant.Tests
                 messages.AddRange(TestShop.Drive(main, "toolCostPrice_Click", DialogResult.OK, dialog =>
                 {
                     this.Save(dialog, "txtNewData", "abc");
+                    this.Save(dialog, "txtNewData", "");
+                    this.Save(dialog, "txtNewData", "1.2.3");
                     Formula(dialog, "-", null);
                     this.Save(dialog, "txtData", "-2");
                 }));
                 messages.AddRange(TestShop.Drive(main, "toolWeight_Click", DialogResult.OK, dialog => this.Save(dialog, "txtNewData", "x")));
             }
-            Assert.Equal(new[] { "请输入新商品库存", "新商品库存应输入整数", "计算值应输入正实数", "新商品成本价应输入实数", "计算值应输入正实数", "新商品重量应输入整数" }, messages);
+            Assert.Equal(new[] { "请输入新商品库存", "新商品库存应输入整数", "计算值应输入正实数", "新商品成本价应输入实数", "新商品成本价应输入实数", "新商品成本价应输入实数", "计算值应输入正实数", "新商品重量应输入整数" }, messages);
             ProductInfo product = ShopHelper.GetProduct(this.changed, this.shop.Name);
             Assert.Equal(new object[] { 10, 10m, 500 }, new object[] { product.Stock, product.CostPrice, product.Weight });
         }

@@ -110,6 +110,8 @@ namespace Lanvoza.Assistant.Tests
                 Assert.Equal(new[] { "请先选择需要删除的商品!" }, TestShop.Drive(main, "productAndImageMenuItem_Click"));
                 Assert.Equal(new[] { "请先选择需要导出的商品!" }, TestShop.Drive(main, "toolWeight_Click"));
                 TestShop.Check(main, "甲");
+                // A click on the check column's header (row -1) is no row's click.
+                TestShop.Call(main, "dgProducts_CellContentClick", main, new DataGridViewCellEventArgs(0, -1));
                 TestShop.Drive(main, "deleteJustProductMenuItem_Click", DialogResult.No);
                 Assert.Equal(new[] { "甲" }, TestShop.Names(main));
             }

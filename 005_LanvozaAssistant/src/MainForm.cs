@@ -425,9 +425,10 @@ namespace Lanvoza.Assistant
         private void dgProducts_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
 
-            // Only clicks on the check column count. The check cell becomes the current cell and
-            // any pending edit is committed, so later reads of its value see the new state.
-            if (e.ColumnIndex == 0)
+            // Only clicks on the check column's cells count, not on its header (row -1). The check
+            // cell becomes the current cell and any pending edit is committed, so later reads of
+            // its value see the new state.
+            if (e.ColumnIndex == 0 && e.RowIndex >= 0)
             {
                 DataGridViewCheckBoxCell checkCell = (DataGridViewCheckBoxCell)this.dgProducts.Rows[e.RowIndex].Cells[0];
                 this.dgProducts.CurrentCell = checkCell;

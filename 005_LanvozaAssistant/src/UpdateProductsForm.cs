@@ -535,8 +535,8 @@ namespace Lanvoza.Assistant
             // and sale prices.
             if (radNewData.Checked)
             {
-                //如果价格不为空，且不为实数的话，退出
-                if (!string.IsNullOrEmpty(txtNewData.Text) && !Validator.CheckDecimal(txtNewData.Text))
+                //如果价格为空，或不为实数的话，退出
+                if (string.IsNullOrEmpty(txtNewData.Text) || !Validator.CheckDecimal(txtNewData.Text))
                 {
                     MessageBox.Show("新商品成本价应输入实数", "批量修改", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return 0;
