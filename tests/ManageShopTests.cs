@@ -49,6 +49,28 @@ namespace Lanvoza.Assistant.Tests
         }
 
         [Fact]
+        public void SaveKeepsTheShopsProxyAndItsLogin()
+        {
+            ShopInfo info = LocalHelper.GetShopInfo(this.shop.Name);
+            info.UseProxy = info.ProxyNeedLogin = true;
+            // The service itself answers the requests sent to it as a proxy.
+            info.ProxyAddress = "127.0.0.1";
+            info.ProxyPort = this.service.Port;
+            info.ProxyUsername = "pu";
+            info.ProxyPassword = "pp";
+            Assert.True(LocalHelper.UpdateShop(info));
+            List<string> messages = this.Manage(dialog =>
+            {
+                Text(dialog, "txtPassword", this.service.PlainPassword);
+                Click(dialog, "btnSave");
+            });
+            Assert.Equal(new[] { "修改店铺成功!" }, messages);
+            ShopInfo stored = LocalHelper.GetShopInfo(this.shop.Name);
+            Assert.Equal(new object[] { true, true, "127.0.0.1", this.service.Port, "pu", "pp" },
+                new object[] { stored.UseProxy, stored.ProxyNeedLogin, stored.ProxyAddress, stored.ProxyPort, stored.ProxyUsername, stored.ProxyPassword });
+        }
+
+        [Fact]
         public void DeleteRemovesTheShopAndItsFolder()
         {
             List<string> names = null;

@@ -143,8 +143,8 @@ namespace Lanvoza.Assistant
             ShopInfo shop = LocalHelper.GetShopInfo(shopName);
             if (shop != null)
             {
-                // The password box and the two check boxes are left unchanged here, so the
-                // password must be typed again before testing or saving.
+                // The password box is left unchanged here, so the password must be typed again
+                // before testing or saving; the proxy boxes show the stored proxy.
                 this.shopId = shop.ShopId;
                 this.txtShopName.Text = shop.ShopName;
                 this.txtUsername.Text = shop.AdminName;
@@ -154,7 +154,9 @@ namespace Lanvoza.Assistant
                 this.txtAgentUsername.Text = shop.ProxyUsername;
                 this.txtAgentPort.Text = shop.ProxyPort.ToString();
                 this.txtAgentUrl.Text = shop.ProxyAddress;
-                
+                this.txtAgentPassword.Text = shop.ProxyPassword;
+                this.chkUseAgent.Checked = shop.UseProxy;
+                this.chkAgentNeedLogin.Checked = shop.ProxyNeedLogin;
             }
         }
 
