@@ -90,6 +90,31 @@ namespace Lanvoza.Assistant.Tests
         }
 
         [Fact]
+        public void ImportsTakeEmptyOrDecimalWeightsAndAQuotedEmptyStock()
+        {
+            // Paipai: tab-separated, name in field 1, weight in 6, price in 10. Ebay: comma-separated,
+            // name, days, stock, sale type, start price, price, then 83 more fields ending ",,0,0,0,0,0".
+            Func<string, string, string> paipaiRow = (name, weight) => string.Join("\t", Enumerable.Range(0, 31).Select(i => i == 1 ? name : i == 6 ? weight : i == 10 ? "9.5" : ""));
+            string paipai = this.outDir + "/pp.csv", ebay = this.outDir + "/eb.csv";
+            File.WriteAllLines(paipai, new[] { string.Join("\t", Enumerable.Range(0, 31)), paipaiRow("空重", ""), paipaiRow("小数", "1.6") });
+            File.WriteAllLines(ebay, new[] { "header", "\"无库存\",7,\"\",1,0,12.5," + string.Join(",", Enumerable.Range(6, 83).Select(i => i < 84 ? "" : "0")) });
+            foreach (Form import in new Form[] { new FromPaipaiForm(this.target.Name), new FromEbayForm(this.target.Name) })
+            {
+                using (MainForm main = this.target.OpenMain())
+                {
+                    TestShop.Get<OpenFileDialog>(import, "openCSVDialog").FileName = import is FromPaipaiForm ? paipai : ebay;
+                    Assert.Empty(Run(import, () => Click(import, "btnImport"), main));
+                }
+            }
+            Dictionary<string, ProductInfo> stored = ShopHelper.GetProducts(this.target.Name, new ProductQuery()).Tables[0].Rows.Cast<DataRow>()
+                .Select(r => ShopHelper.GetProduct(Convert.ToInt32(r["ProductId"]), this.target.Name)).ToDictionary(p => p.ProductName);
+            Assert.Null(stored["空重"].Weight);
+            Assert.Equal(2, stored["小数"].Weight);
+            Assert.Null(stored["无库存"].Stock);
+            Assert.Equal(12.5m, stored["无库存"].SalePrice);
+        }
+
+        [Fact]
         public void TaobaoExportChecksBidStepGroupBuyAndFreight()
         {
             Assert.Equal(new[] { "请输入有效的加价幅度!", "请输入有效的团购价!", "团购最小数量必须大于1!", "您选择了买家承担运费，您至少需要设置一种运费!" },

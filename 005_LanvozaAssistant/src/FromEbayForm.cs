@@ -400,6 +400,9 @@ namespace Lanvoza.Assistant
 				streamReader.ReadLine();
 				int num = 0;
 				int num2 = 0;
+				// One generator for the whole file: generators made in quick succession share
+				// their time seed and give the same digits.
+				Random random = new Random();
 				while (!streamReader.EndOfStream)
 				{
 					// Lines are joined with no separator, so one record can span several physical
@@ -413,7 +416,6 @@ namespace Lanvoza.Assistant
 						productInfo = this.ParseProduct(text);
 						if (productInfo != null)
 						{
-							Random random = new Random();
 							// The SKU is five random digits, each 0 to 8, followed by num, where
 							// num is the record index plus that record's line count; for example,
 							// the first record over 3 lines gets a suffix of 3.
@@ -478,11 +480,12 @@ namespace Lanvoza.Assistant
 			productInfo.Latest = this.chkNew.Checked;
 			productInfo.ProductName = productName;
 			productInfo.Recommended = this.chkCommend.Checked;
-			// Parsed with the current culture, and throws if the field is not a number.
-			productInfo.SalePrice = decimal.Parse(this.Substring(array[num + 4]));
+			// Parsed with the invariant culture, as the export writes it, and throws if the field
+			// is not a number.
+			productInfo.SalePrice = decimal.Parse(this.Substring(array[num + 4]), CultureInfo.InvariantCulture);
 			productInfo.SpecialOffer = this.chkSpec.Checked;
-			// Stock stays null when the raw field is empty.
-			if (!string.IsNullOrEmpty(array[num + 1]))
+			// Stock stays null when the field is empty once unquoted.
+			if (!string.IsNullOrEmpty(this.Substring(array[num + 1])))
 			{
 				productInfo.Stock = new int?(int.Parse(this.Substring(array[num + 1])));
 			}

@@ -177,9 +177,12 @@ namespace Lanvoza.Assistant
                     item.ProductName = this.Substring( csv[1]);
                     item.Recommended = this.chkCommend.Checked;
 
-                    item.SalePrice = decimal.Parse(this.Substring (csv[10]));
+                    item.SalePrice = decimal.Parse(this.Substring (csv[10]), CultureInfo.InvariantCulture);
                     item.SpecialOffer = this.chkSpec.Checked;
-                    item.Weight =  int.Parse(csv[6]);
+                    if (!string.IsNullOrEmpty(this.Substring(csv[6])))
+                    {
+                        item.Weight = Convert.ToInt32(decimal.Parse(this.Substring(csv[6]), CultureInfo.InvariantCulture));
+                    }
                     if (!string.IsNullOrEmpty(csv[ 5]))
                     {
                         item.Stock =  int.Parse(this.Substring(csv[5]));

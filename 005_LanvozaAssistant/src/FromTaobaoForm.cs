@@ -440,9 +440,10 @@ namespace Lanvoza.Assistant
                         product.ProductName = Trim(product.ProductName);
                     }
                     product.Recommended = this.chkCommend.Checked;
-                    // decimal.Parse uses the current culture and throws on an empty or malformed
-                    // price. That ends the loop, and products already added stay saved.
-                    product.SalePrice = decimal.Parse(textReader[7]);
+                    // decimal.Parse uses the invariant culture, as the export writes it, and throws
+                    // on an empty or malformed price. That ends the loop, and products already added
+                    // stay saved.
+                    product.SalePrice = decimal.Parse(textReader[7], System.Globalization.CultureInfo.InvariantCulture);
                     product.SpecialOffer = this.chkSpec.Checked;
                     // Stock is set only when column 9 has text; otherwise it is left unset.
                     if (!string.IsNullOrEmpty(textReader[9]))
