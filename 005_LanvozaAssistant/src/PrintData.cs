@@ -141,7 +141,7 @@ namespace Lanvoza.Assistant
                     string fileName = Path.GetFileName(theEntry.Name);
                     if (fileName != String.Empty) {
                         if (theEntry.CompressedSize == 0) {
-                            break;
+                            continue;
                         }
 
                         FileStream streamWriter = File.Create(string.Format("{0}/{1}", extractPath, fileName));
@@ -277,7 +277,10 @@ namespace Lanvoza.Assistant
             {
                 // Mono：24 位的 JPEG 图盖满双缓冲的图片框时（窗体按图宽定大小，框不比图宽）在 X11 上画成空白，
                 // 窗口被遮住再露出才显示；复制成 32 位 ARGB 位图，窗口一打开就画出
-                Image img = new Bitmap(Image.FromFile(string.Format("{0}/Data/{1}/{2}", appPath,_flag,postNode.InnerText)));
+                // 复制后即释放文件中的图，不再锁住解压目录里的图片文件
+                Image img;
+                using (Image file = Image.FromFile(string.Format("{0}/Data/{1}/{2}", appPath,_flag,postNode.InnerText)))
+                    img = new Bitmap(file);
                 scale = (float)(Convert.ToDecimal(img.Height) / ntxt_post_h.Value);
                 Graphics g = Graphics.FromImage(img);
 
@@ -324,8 +327,8 @@ namespace Lanvoza.Assistant
         {
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                UnzipFile(openFileDialog1.FileName);
-                read_post();
+                if (UnzipFile(openFileDialog1.FileName))
+                    read_post();
             }
         }
 
@@ -522,8 +525,8 @@ namespace Lanvoza.Assistant
             if (extension == ".lanvoza")
             {
                 this.file_name = file;
-                UnzipFile(file);
-                read_post();
+                if (UnzipFile(file))
+                    read_post();
                 return;
             }
             MessageBoxEx.Show("错误的文件格式！");
