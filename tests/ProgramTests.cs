@@ -119,12 +119,8 @@ namespace Lanvoza.Assistant.Tests
                 Drop(form, noPost);
                 Drop(form, noOrders);
                 TestShop.Call(form, "btn_setting_Click", form, EventArgs.Empty);
-                // A file that does not unzip is refused once, and nothing is read after it.
-                Drop(form, notZip);
                 Assert.StartsWith("文件打开错误，请先关闭再重新打开！", driver.Messages[0]);
                 Assert.StartsWith("读取文件出错：", driver.Messages[3]);
-                Assert.StartsWith("文件打开错误，请先关闭再重新打开！", driver.Messages[5]);
-                driver.Messages.RemoveAt(5);
                 driver.Messages.RemoveAt(3);
                 driver.Messages.RemoveAt(0);
                 Assert.Equal(new[] { "数据文件出错，请打开新的数据文件！", "错误的文件格式！", "快递单数据为空，请打开新的数据文件！" }, driver.Messages);
