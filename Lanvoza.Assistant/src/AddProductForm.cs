@@ -100,7 +100,7 @@ namespace Lanvoza.Assistant
         /// 原货号: the edited product's own item number, which the duplicate check skips; null
         /// when adding.
         /// </summary>
-        protected string productSKU;
+        protected string originalSKU;
 
         /// <summary>
         /// 构造方法
@@ -778,11 +778,11 @@ namespace Lanvoza.Assistant
                                                     {
                                                         // Uses an exact, case-sensitive comparison against
                                                         // every item number of the shop but the edited
-                                                        // product's own (productSKU). For example,
+                                                        // product's own (originalSKU). For example,
                                                         // "514742" already present means a message is shown
                                                         // and the method returns before any product is
                                                         // built.
-                                                        if (skuList[i] == this.txtSKU.Text && skuList[i] != this.productSKU)
+                                                        if (skuList[i] == this.txtSKU.Text && skuList[i] != this.originalSKU)
                                                         {
                                                             MessageBox.Show("货号不能和其他商品的货号相同", "修改商品", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                                                             return;

@@ -39,7 +39,7 @@ namespace Lanvoza.Assistant
             // Read here rather than on load, because the editor page may finish loading (and ask
             // for the description) before this form's load handler runs.
             this.product = ShopHelper.GetProduct(productId, shopName);
-            this.productSKU = this.product.SKU;
+            this.originalSKU = this.product.SKU;
         }
 
         /// <summary>
