@@ -633,11 +633,11 @@ namespace Lanvoza.Assistant
             // Exposes this form to scripts in the editor page; WebBrowser accepts only a
             // COM-visible object here, which is why the class is marked ComVisible.
             this.webBrowserProductDescription.ObjectForScripting = this;
-            Random r = new Random();
+            Random random = new Random();
             // Default item number made from day, hour, minute and a random 0–99, joined without
             // padding. For example, day 5, 14:07 and a random 42 give "514742". The length varies,
             // and the user may overwrite it; the duplicate check on save still applies.
-            this.txtSKU.Text = string.Format("{0}{1}{2}{3}", new object[] { DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, r.Next(100) });
+            this.txtSKU.Text = string.Format("{0}{1}{2}{3}", DateTime.Now.Day, DateTime.Now.Hour, DateTime.Now.Minute, random.Next(100));
             this.LoadCategories();
         }
 
@@ -666,9 +666,9 @@ namespace Lanvoza.Assistant
             // The text before '|' is what the dialog shows; the part after it is the
             // semicolon-separated list of patterns that are actually matched.
             this.openImageDialog.Filter = "(*.jpg*.gif,*.bmp,*.jpeg,*.png,*.tif)|*.jpg;*.gif;*.bmp;*.jpeg;*.png;*.tif";
-            DialogResult isSelect = this.openImageDialog.ShowDialog();
+            DialogResult dialogResult = this.openImageDialog.ShowDialog();
             // Cancelling the dialog leaves any previously chosen image and path unchanged.
-            if (isSelect != DialogResult.OK)
+            if (dialogResult != DialogResult.OK)
             {
                 return;
             }
@@ -797,16 +797,16 @@ namespace Lanvoza.Assistant
                                                         // Convert.ToInt32 parses with the current culture
                                                         // and throws on text it cannot parse, so it relies
                                                         // on the checks above.
-                                                        product.Stock = new int?(Convert.ToInt32(this.txtStock.Text));
+                                                        product.Stock = Convert.ToInt32(this.txtStock.Text);
                                                     }
                                                     product.SKU = this.txtSKU.Text;
                                                     if (!string.IsNullOrEmpty(this.txtQuantityLimit.Text))
                                                     {
-                                                        product.QuantityLimit = new int?(Convert.ToInt32(this.txtQuantityLimit.Text));
+                                                        product.QuantityLimit = Convert.ToInt32(this.txtQuantityLimit.Text);
                                                     }
                                                     if (!string.IsNullOrEmpty(this.txtWeight.Text))
                                                     {
-                                                        product.Weight = new int?(Convert.ToInt32(this.txtWeight.Text));
+                                                        product.Weight = Convert.ToInt32(this.txtWeight.Text);
                                                     }
                                                     // Both conditions must hold: a non-first entry is
                                                     // selected and its value is positive. Otherwise
@@ -820,11 +820,11 @@ namespace Lanvoza.Assistant
                                                     product.InFocusImageUrl = this.pictureProduct.ImageLocation;
                                                     if (!string.IsNullOrEmpty(this.txtCostPrice.Text))
                                                     {
-                                                        product.CostPrice = new decimal?(Convert.ToDecimal(this.txtCostPrice.Text));
+                                                        product.CostPrice = Convert.ToDecimal(this.txtCostPrice.Text);
                                                     }
                                                     if (!string.IsNullOrEmpty(this.txtMarketPrice.Text))
                                                     {
-                                                        product.MarketPrice = new decimal?(Convert.ToDecimal(this.txtMarketPrice.Text));
+                                                        product.MarketPrice = Convert.ToDecimal(this.txtMarketPrice.Text);
                                                     }
                                                     // SalePrice is not nullable and was required above,
                                                     // so it is converted unconditionally.
@@ -892,8 +892,8 @@ namespace Lanvoza.Assistant
                                                     // with a MainForm as its owner, or the cast fails.
                                                     if (this.SaveProduct(product))
                                                     {
-                                                        MainForm Form = (MainForm)base.Owner;
-                                                        Form.LoadProducts();
+                                                        MainForm mainForm = (MainForm)base.Owner;
+                                                        mainForm.LoadProducts();
                                                         base.Close();
                                                     }
                                                     else
