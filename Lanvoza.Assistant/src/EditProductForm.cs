@@ -25,7 +25,7 @@ namespace Lanvoza.Assistant
         /// <summary>
         /// 商品
         /// </summary>
-        private ProductInfo product;
+        private ProductInfo storedProduct;
 
         /// <summary>
         /// 构造方法
@@ -38,8 +38,8 @@ namespace Lanvoza.Assistant
             this.InitializeComponent();
             // Read here rather than on load, because the editor page may finish loading (and ask
             // for the description) before this form's load handler runs.
-            this.product = ShopHelper.GetProduct(productId, shopName);
-            this.originalSKU = this.product.SKU;
+            this.storedProduct = ShopHelper.GetProduct(productId, shopName);
+            this.originalSKU = this.storedProduct.SKU;
         }
 
         /// <summary>
@@ -65,35 +65,35 @@ namespace Lanvoza.Assistant
         /// <param name="e">窗体加载事件</param>
         private void EditProductForm_Load(object sender, EventArgs e)
         {
-            this.txtProductName.Text = this.product.ProductName;
-            this.txtStock.Text = this.product.Stock.ToString();
+            this.txtProductName.Text = this.storedProduct.ProductName;
+            this.txtStock.Text = this.storedProduct.Stock.ToString();
             // Replaces the default item number AddProductForm_Load made.
-            this.txtSKU.Text = this.product.SKU;
-            this.txtQuantityLimit.Text = this.product.QuantityLimit.ToString();
-            this.txtWeight.Text = this.product.Weight.ToString();
+            this.txtSKU.Text = this.storedProduct.SKU;
+            this.txtQuantityLimit.Text = this.storedProduct.QuantityLimit.ToString();
+            this.txtWeight.Text = this.storedProduct.Weight.ToString();
             // CategoryId 0 selects "无分类".
-            this.dropCategories.SelectedValue = this.product.CategoryId;
-            if (!string.IsNullOrEmpty(this.product.InFocusImageUrl))
+            this.dropCategories.SelectedValue = this.storedProduct.CategoryId;
+            if (!string.IsNullOrEmpty(this.storedProduct.InFocusImageUrl))
             {
                 // Only the location is set: the box loads the picture from it without keeping the
                 // file open, so a new picture can later be copied over the stored one.
-                this.pictureProduct.ImageLocation = this.product.InFocusImageUrl;
+                this.pictureProduct.ImageLocation = this.storedProduct.InFocusImageUrl;
                 this.pictureProduct.SizeMode = PictureBoxSizeMode.Zoom;
             }
-            this.txtCostPrice.Text = this.product.CostPrice.ToString();
-            this.txtMarketPrice.Text = this.product.MarketPrice.ToString();
-            this.txtSalePrice.Text = this.product.SalePrice.ToString();
-            this.txtUnit.Text = this.product.Unit;
-            this.txtTitle.Text = this.product.Title;
-            this.txtMeta_Description.Text = this.product.Meta_Description;
-            this.txtMeta_Keywords.Text = this.product.Meta_Keywords;
-            this.radUpselling.Checked = this.product.Upselling;
-            this.radNoUpselling.Checked = !this.product.Upselling;
-            this.chkHotsale.Checked = this.product.Hotsale;
-            this.chkLatest.Checked = this.product.Latest;
-            this.chkRecommended.Checked = this.product.Recommended;
-            this.chkSpecialOffer.Checked = this.product.SpecialOffer;
-            this.txtShortDescription.Text = this.product.ShortDescription;
+            this.txtCostPrice.Text = this.storedProduct.CostPrice.ToString();
+            this.txtMarketPrice.Text = this.storedProduct.MarketPrice.ToString();
+            this.txtSalePrice.Text = this.storedProduct.SalePrice.ToString();
+            this.txtUnit.Text = this.storedProduct.Unit;
+            this.txtTitle.Text = this.storedProduct.Title;
+            this.txtMeta_Description.Text = this.storedProduct.Meta_Description;
+            this.txtMeta_Keywords.Text = this.storedProduct.Meta_Keywords;
+            this.radUpselling.Checked = this.storedProduct.Upselling;
+            this.radNoUpselling.Checked = !this.storedProduct.Upselling;
+            this.chkHotsale.Checked = this.storedProduct.Hotsale;
+            this.chkLatest.Checked = this.storedProduct.Latest;
+            this.chkRecommended.Checked = this.storedProduct.Recommended;
+            this.chkSpecialOffer.Checked = this.storedProduct.SpecialOffer;
+            this.txtShortDescription.Text = this.storedProduct.ShortDescription;
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace Lanvoza.Assistant
         {
             // Puts the stored description into the editor page, from which the save reads it back
             // with GetContents. A null argument cannot be passed to the page's script.
-            this.webBrowserProductDescription.Document.InvokeScript("SetContents", new object[] { this.product.Description ?? string.Empty });
+            this.webBrowserProductDescription.Document.InvokeScript("SetContents", new object[] { this.storedProduct.Description ?? string.Empty });
         }
 
         /// <summary>
@@ -118,20 +118,20 @@ namespace Lanvoza.Assistant
             // The form put the picture's path here; UpdateProduct takes it apart from the stored
             // image path, copying a newly chosen picture over the stored one or clearing it.
             string imagePath = product.InFocusImageUrl;
-            product.InFocusImageUrl = this.product.InFocusImageUrl;
+            product.InFocusImageUrl = this.storedProduct.InFocusImageUrl;
             // What the form does not show is kept as stored, and so are the time added and where
             // the product came from, which AddProductForm sets for a new product.
-            product.ProductId = this.product.ProductId;
-            product.TypeId = this.product.TypeId;
-            product.BrandId = this.product.BrandId;
-            product.SupplierId = this.product.SupplierId;
-            product.ThumbnailsUrl = this.product.ThumbnailsUrl;
-            product.MinQuantity = this.product.MinQuantity;
-            product.VistiCounts = this.product.VistiCounts;
-            product.DisplaySequence = this.product.DisplaySequence;
-            product.AddedDate = this.product.AddedDate;
-            product.DataFrom = this.product.DataFrom;
-            product.DataFromId = this.product.DataFromId;
+            product.ProductId = this.storedProduct.ProductId;
+            product.TypeId = this.storedProduct.TypeId;
+            product.BrandId = this.storedProduct.BrandId;
+            product.SupplierId = this.storedProduct.SupplierId;
+            product.ThumbnailsUrl = this.storedProduct.ThumbnailsUrl;
+            product.MinQuantity = this.storedProduct.MinQuantity;
+            product.VistiCounts = this.storedProduct.VistiCounts;
+            product.DisplaySequence = this.storedProduct.DisplaySequence;
+            product.AddedDate = this.storedProduct.AddedDate;
+            product.DataFrom = this.storedProduct.DataFrom;
+            product.DataFromId = this.storedProduct.DataFromId;
             if (ShopHelper.UpdateProduct(product, imagePath, this.currentShopname) > 0)
             {
                 base.DialogResult = DialogResult.OK;
