@@ -29,7 +29,7 @@ namespace Lanvoza.Assistant
         /// Set after a double-click edit is saved, so that the mouse-up from that same double click
         /// does not also toggle a check box. dgProducts_MouseUp clears it again.
         /// </summary>
-        private bool bDouble;
+        private bool skipNextMouseUp;
 
         public MainForm()
         {
@@ -733,21 +733,20 @@ namespace Lanvoza.Assistant
             // RowIndex -1 is the column header row, which has no product to edit.
             if (-1 != e.RowIndex)
             {
-                int temp = e.RowIndex;
                 // The product id is read from cell 1 (ProductId) before the dialog opens, which
                 // reloads nothing itself.
                 int productId = Convert.ToInt32(this.dgProducts.Rows[e.RowIndex].Cells[1].Value);
-                Form f = FormFactory.ShowDialog(this, typeof(EditProductForm), this.currentShopName, productId);
+                Form editForm = FormFactory.ShowDialog(this, typeof(EditProductForm), this.currentShopName, productId);
                 // After a saved edit the grid is rebuilt, which drops all checks. The flag makes
                 // the mouse-up from this double click skip its toggle.
-                if (f.DialogResult == DialogResult.OK)
+                if (editForm.DialogResult == DialogResult.OK)
                 {
                     this.LoadProducts();
-                    bDouble = true;
+                    skipNextMouseUp = true;
                     // Puts the cursor back on the same row index if that row still exists.
                     // Example: editing row 7 when only 5 rows come back leaves the current cell as
                     // the reload set it.
-                    if (this.dgProducts.Rows.Count > temp)
+                    if (this.dgProducts.Rows.Count > e.RowIndex)
                     {
                         this.dgProducts.CurrentCell = dgProducts.Rows[e.RowIndex].Cells[0];
                     }
@@ -983,9 +982,9 @@ namespace Lanvoza.Assistant
             
             // Skips the mouse-up that ends a double click whose edit was saved, so that row is not
             // toggled.
-            if (bDouble)
+            if (skipNextMouseUp)
             {
-                bDouble = false;
+                skipNextMouseUp = false;
                 return;
             }
             // With nothing highlighted, the checks stay as they are and no recolouring happens.
