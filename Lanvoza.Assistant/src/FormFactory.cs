@@ -12,13 +12,13 @@ namespace Lanvoza.Assistant
         {
             return ShowDialog(owner, formType, null);
         }
-        public static Form ShowDialog(Form owner, Type formType, params object[] typeParams)
+        public static Form ShowDialog(Form owner, Type formType, params object[] constructorArgs)
         {
             Form form;
-            if (null == typeParams || typeParams.Length == 0)
+            if (null == constructorArgs || constructorArgs.Length == 0)
                 form = Activator.CreateInstance(formType) as Form;
             else
-                form = Activator.CreateInstance(formType, typeParams) as Form;
+                form = Activator.CreateInstance(formType, constructorArgs) as Form;
             form.Name = formType.FullName;
             form.StartPosition = FormStartPosition.CenterScreen;
             form.ShowDialog(owner);
