@@ -1,6 +1,6 @@
 /*
  * Edits one chosen attribute across a set of products picked in a grid, for a single shop. The
- * caller passes the shop name, the selected grid rows and an UpdateType. On load, ShowWindow keeps
+ * caller passes the shop name, the selected grid rows and an UpdateType. On load, ShowTabPageForUpdateType keeps
  * only the tab page that fits that type and sets its captions, and then the product IDs are read
  * from the rows into productList. On confirm, btnSave_Click routes by the same UpdateType to one
  * update method. That method checks the entered text and hands productList, the value or operator
@@ -63,7 +63,7 @@ namespace Lanvoza.Assistant
         /// </summary>
         public UpdateProductsForm(string shopName, IList<DataGridViewRow> selectedRows, UpdateType updateType)
         {
-            // InitializeComponent must run first, because every later line and ShowWindow touch
+            // InitializeComponent must run first, because every later line and ShowTabPageForUpdateType touch
             // controls it creates.
             InitializeComponent();
             productList = new List<int>();
@@ -86,7 +86,7 @@ namespace Lanvoza.Assistant
             this.comFormula.SelectedIndex = 0;
 
             //初始化商品信息
-            ShowWindow();
+            ShowTabPageForUpdateType();
 
             foreach (DataGridViewRow item in selectedRows)
             {
@@ -179,7 +179,7 @@ namespace Lanvoza.Assistant
         /// <summary>
         /// 根据修改类型，显示选项卡
         /// </summary>
-        private void ShowWindow()
+        private void ShowTabPageForUpdateType()
         {
             // Each case removes the two tab pages it does not need by their Name key and sets
             // captions. The remaining page becomes the only tab, so its controls are the ones read
@@ -505,7 +505,7 @@ namespace Lanvoza.Assistant
                 {
                     quantity = Convert.ToInt32(txtNewData.Text);
                 }
-                // New-value mode passes the integer with factor 0M and NoComputer. For example,
+                // New-value mode passes the integer with factor 0M and ComputerType.NewData. For example,
                 // "50" sends quantity 50, factor 0 and no operator.
                 result = ShopHelper.UpdateStocks(productList, quantity, 0M, ComputerType.NewData, this.currentShopname);
             }
@@ -520,7 +520,7 @@ namespace Lanvoza.Assistant
                     return 0;
                 }
                 // Formula mode sends a null quantity plus operator and factor. For example, "*"
-                // with "1.5" sends ComputerMultiplication and 1.5m.
+                // with "1.5" sends ComputerType.Times and 1.5m.
                 result = ShopHelper.UpdateStocks(productList, null, Convert.ToDecimal(txtData.Text), GetComputerType(comFormula.Text), this.currentShopname);
             }
             return result; 
@@ -581,13 +581,13 @@ namespace Lanvoza.Assistant
                     weight = Convert.ToInt32(txtNewData.Text);
                 }
                 // Blank input leaves weight null, so ShopHelper.UpdateWeight receives null with
-                // NoComputer; a value such as "300" is sent as 300.
+                // ComputerType.NewData; a value such as "300" is sent as 300.
                 result = ShopHelper.UpdateWeight(productList, weight, 0M, ComputerType.NewData, this.currentShopname);
             }
             else
             {
                 // Same positive-decimal rule for the factor as stock and price, for example "0.5"
-                // with "/" sends ComputerDivision and 0.5m.
+                // with "/" sends ComputerType.Division and 0.5m.
                 if (string.IsNullOrEmpty(txtData.Text) || !Validator.CheckDecimal(txtData.Text) || Convert.ToDecimal(txtData.Text) <= 0)
                 {
                     MessageBox.Show("计算值应输入正实数", "批量修改", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -699,7 +699,7 @@ namespace Lanvoza.Assistant
 
 
         /// <summary>
-        /// Creates all three tab pages. ShowWindow later removes pages by the Name values set here,
+        /// Creates all three tab pages. ShowTabPageForUpdateType later removes pages by the Name values set here,
         /// so renaming tabPageData, tabPageCategory or tabPageBool breaks those RemoveByKey calls
         /// and the TabPages indexer lookups. Initial defaults come from here: radNewData is
         /// checked, so new-value mode is on, and radYes is checked.
