@@ -77,8 +77,8 @@ namespace Lanvoza.Assistant
             // proxy port while the service is built.
             try
             {
-                LanvozaService his = GetHiService();
-                return his.TestConnection();
+                LanvozaService service = GetHiService();
+                return service.TestConnection();
             }
             catch 
             {
@@ -95,24 +95,24 @@ namespace Lanvoza.Assistant
 
             // The proxy stays null unless "use proxy" is checked; its login is filled only when
             // authentication is also checked.
-            ProxyInfo pr = null;
+            ProxyInfo proxy = null;
             if (chkUseAgent.Checked)
             {
-                pr = new ProxyInfo();
-                pr.UseProxy = true;
-                pr.Host = txtAgentUrl.Text.Trim();
+                proxy = new ProxyInfo();
+                proxy.UseProxy = true;
+                proxy.Host = txtAgentUrl.Text.Trim();
                 // int.Parse throws on text such as "80a"; "8080" gives port 8080.
-                pr.Port = int.Parse(txtAgentPort.Text.Trim());
-                pr.NeedLogin = chkAgentNeedLogin.Checked;
-                if (pr.NeedLogin)
+                proxy.Port = int.Parse(txtAgentPort.Text.Trim());
+                proxy.NeedLogin = chkAgentNeedLogin.Checked;
+                if (proxy.NeedLogin)
                 {
-                    pr.Password = txtAgentPassword.Text;
-                    pr.Username = txtAgentUsername.Text.Trim();
+                    proxy.Password = txtAgentPassword.Text;
+                    proxy.Username = txtAgentUsername.Text.Trim();
                 }
             }
 
             // The password sent is the encrypted text from GetEncryptPassword, not what was typed.
-            return HiServiceFactory.GetServiceInstance(txtServiceUrl.Text.Trim(), txtUsername.Text.Trim(), this.GetEncryptPassword(),pr);
+            return HiServiceFactory.GetServiceInstance(txtServiceUrl.Text.Trim(), txtUsername.Text.Trim(), this.GetEncryptPassword(),proxy);
 
 
         }
@@ -238,41 +238,41 @@ namespace Lanvoza.Assistant
                 MessageBox.Show("无法连接到网店!", "测试连接", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            LanvozaService his = GetHiService();
+            LanvozaService service = GetHiService();
 
             // The settings text is split on ';' into domain then version: "a;b" gives DomainName
-            // "a" and ShopVersion "b". At least one ';' is needed for s[1].
-            string[] s = his.GetSettings().Split(new char[] { ';' });
+            // "a" and ShopVersion "b". At least one ';' is needed for settings[1].
+            string[] settings = service.GetSettings().Split(';');
 
 
 
-            ShopInfo si = new ShopInfo();
+            ShopInfo shop = new ShopInfo();
             // The id comes from the last selected row, so UpdateShop sees the same shop that was
             // loaded.
-            si.ShopId = shopId;
-            si.AdminName = txtUsername.Text.Trim();
-            si.DomainName = s[0];
-            si.Enabled = true;
-            si.Password = this.GetEncryptPassword();
-            si.Key = txtKey.Text;
-            si.IV = txtIV.Text;
-            si.UseProxy = chkUseAgent.Checked;
-            if (si.UseProxy)
+            shop.ShopId = shopId;
+            shop.AdminName = txtUsername.Text.Trim();
+            shop.DomainName = settings[0];
+            shop.Enabled = true;
+            shop.Password = this.GetEncryptPassword();
+            shop.Key = txtKey.Text;
+            shop.IV = txtIV.Text;
+            shop.UseProxy = chkUseAgent.Checked;
+            if (shop.UseProxy)
             {
-                si.ProxyAddress = txtAgentUrl.Text.Trim();
-                si.ProxyPort = int.Parse(txtAgentPort.Text.Trim());
-                si.ProxyNeedLogin = chkAgentNeedLogin.Checked;
-                if (si.ProxyNeedLogin)
+                shop.ProxyAddress = txtAgentUrl.Text.Trim();
+                shop.ProxyPort = int.Parse(txtAgentPort.Text.Trim());
+                shop.ProxyNeedLogin = chkAgentNeedLogin.Checked;
+                if (shop.ProxyNeedLogin)
                 {
-                    si.ProxyUsername = txtAgentUsername.Text.Trim();
-                    si.ProxyPassword = txtAgentPassword.Text;
+                    shop.ProxyUsername = txtAgentUsername.Text.Trim();
+                    shop.ProxyPassword = txtAgentPassword.Text;
                 }
             }
-            si.ServiceUrl = txtServiceUrl.Text.Trim();
-            si.ShopName = txtShopName.Text.Trim();
-            si.ShopVersion = s[1];
+            shop.ServiceUrl = txtServiceUrl.Text.Trim();
+            shop.ShopName = txtShopName.Text.Trim();
+            shop.ShopVersion = settings[1];
 
-            if (LocalHelper.UpdateShop(si))
+            if (LocalHelper.UpdateShop(shop))
             {
                 this.BindShops();
                 MessageBox.Show("修改店铺成功!", "修改", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -286,13 +286,13 @@ namespace Lanvoza.Assistant
         /// </summary>
         private string GetEncryptPassword()
         {
-            string pwd = "";
+            string encryptedPassword = "";
             try
             {
                 // Key and IV are trimmed here but are saved untrimmed in btnSave_Click.
                 using (Cryptographer crypto = new Cryptographer(false, true, this.txtKey.Text.Trim(), this.txtIV.Text.Trim()))
                 {
-                    pwd = crypto.Encrypt(this.txtPassword.Text);
+                    encryptedPassword = crypto.Encrypt(this.txtPassword.Text);
                 }
             }
             catch 
@@ -302,7 +302,7 @@ namespace Lanvoza.Assistant
                 MessageBox.Show("无效的密钥");
             }
 
-            return pwd;
+            return encryptedPassword;
         }
 
         /// <summary>
