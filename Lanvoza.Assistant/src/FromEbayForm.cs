@@ -84,7 +84,7 @@ namespace Lanvoza.Assistant
 
 		private int supplierId;
 
-		private int productType;
+		private int typeId;
 
 		protected override void Dispose(bool disposing)
 		{
@@ -301,35 +301,33 @@ namespace Lanvoza.Assistant
 		/// level; for example, root A with child B and grandchild C lists as "A", "    B", "
 		/// C".
 		/// </summary>
-		private void AddChildCategories(IList<CategoryInfo> ds, DataTable categories, int parentCategoryId, string s)
+		private void AddChildCategories(IList<CategoryInfo> dataSource, DataTable categories, int parentCategoryId, string prefix)
 		{
-			DataRow[] array = categories.Select("ParentCategoryId = " + parentCategoryId, "DisplaySequence ASC");
-			if (array != null && array.Length != 0)
+			DataRow[] rows = categories.Select("ParentCategoryId = " + parentCategoryId, "DisplaySequence ASC");
+			if (rows != null && rows.Length != 0)
 			{
-				DataRow[] array2 = array;
-				for (int i = 0; i < array2.Length; i++)
+				for (int i = 0; i < rows.Length; i++)
 				{
-					DataRow dataRow = array2[i];
-					ds.Add(new CategoryInfo(Convert.ToInt32(dataRow["CategoryId"]), s + (string)dataRow["CategoryName"]));
-					this.AddChildCategories(ds, categories, Convert.ToInt32(dataRow["CategoryId"]), s + "    ");
+					DataRow row = rows[i];
+					dataSource.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), prefix + (string)row["CategoryName"]));
+					this.AddChildCategories(dataSource, categories, Convert.ToInt32(row["CategoryId"]), prefix + "    ");
 				}
 			}
 		}
 		private IList<CategoryInfo> GetCategoryDatasource()
 		{
-			IList<CategoryInfo> list = new List<CategoryInfo>();
+			IList<CategoryInfo> dataSource = new List<CategoryInfo>();
 			// The id-0 entry comes first, so leaving it selected gives CategoryId 0.
-			list.Add(new CategoryInfo(0, "无"));
+			dataSource.Add(new CategoryInfo(0, "无"));
 			DataTable categories = ShopHelper.GetCategories(this.currentShopname);
-			DataRow[] array = categories.Select("Depth = 1", "DisplaySequence ASC");
-			DataRow[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			DataRow[] rows = categories.Select("Depth = 1", "DisplaySequence ASC");
+			for (int i = 0; i < rows.Length; i++)
 			{
-				DataRow dataRow = array2[i];
-				list.Add(new CategoryInfo(Convert.ToInt32(dataRow["CategoryId"]), (string)dataRow["CategoryName"]));
-				this.AddChildCategories(list, categories, Convert.ToInt32(dataRow["CategoryId"]), "    ");
+				DataRow row = rows[i];
+				dataSource.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), (string)row["CategoryName"]));
+				this.AddChildCategories(dataSource, categories, Convert.ToInt32(row["CategoryId"]), "    ");
 			}
-			return list;
+			return dataSource;
 		}
 		private void InitBrandCategories()
 		{
@@ -378,28 +376,28 @@ namespace Lanvoza.Assistant
 		}
 		private void LoadProducts()
 		{
-			IList<ProductInfo> list = this.ParseProductList();
-			foreach (ProductInfo current in list)
+			IList<ProductInfo> products = this.ParseProductList();
+			foreach (ProductInfo product in products)
 			{
-				ListViewItem value = new ListViewItem(new string[]
+				ListViewItem item = new ListViewItem(new string[]
 				{
-					current.ProductName,
-					current.SalePrice.ToString("F", CultureInfo.InvariantCulture)
+					product.ProductName,
+					product.SalePrice.ToString("F", CultureInfo.InvariantCulture)
 				});
-				this.lvProducts.Items.Add(value);
+				this.lvProducts.Items.Add(item);
 			}
 		}
 		private IList<ProductInfo> ParseProductList()
 		{
-			string text = "";
-			IList<ProductInfo> list2 = new List<ProductInfo>();
-			ProductInfo productInfo = null;
+			string record = "";
+			IList<ProductInfo> products = new List<ProductInfo>();
+			ProductInfo product = null;
 			using (StreamReader streamReader = new StreamReader(this.csvFilename, Encoding.Default))
 			{
 				// The first line is a header and is skipped.
 				streamReader.ReadLine();
-				int num = 0;
-				int num2 = 0;
+				int skuSuffix = 0;
+				int recordCount = 0;
 				// One generator for the whole file: generators made in quick succession share
 				// their time seed and give the same digits.
 				Random random = new Random();
@@ -407,99 +405,95 @@ namespace Lanvoza.Assistant
 				{
 					// Lines are joined with no separator, so one record can span several physical
 					// lines, and line breaks inside it are dropped.
-					text += streamReader.ReadLine();
-					num++;
+					record += streamReader.ReadLine();
+					skuSuffix++;
 					// A record ends only when the joined text ends with this suffix; trailing text
 					// without it at end of file is discarded.
-					if (text.EndsWith(",,0,0,0,0,0"))
+					if (record.EndsWith(",,0,0,0,0,0"))
 					{
-						productInfo = this.ParseProduct(text);
-						if (productInfo != null)
+						product = this.ParseProduct(record);
+						if (product != null)
 						{
-							// The SKU is five random digits, each 0 to 8, followed by num, where
-							// num is the record index plus that record's line count; for example,
+							// The SKU is five random digits, each 0 to 8, followed by skuSuffix,
+							// which is the record index plus that record's line count; for example,
 							// the first record over 3 lines gets a suffix of 3.
-							productInfo.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), num);
-							list2.Add(productInfo);
+							product.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), skuSuffix);
+							products.Add(product);
 						}
-						text = "";
-						num2++;
-						num = num2;
+						record = "";
+						recordCount++;
+						skuSuffix = recordCount;
 					}
 				}
 			}
-			return list2;
+			return products;
 		}
 		private ProductInfo ParseProduct(string row)
 		{
-			string s = row;
-			char[] separator = new char[]
-			{
-				','
-			};
 			// Every comma splits, including commas inside quotes, so the name and description are
 			// rebuilt from pieces.
-			string[] array = s.Split(separator);
-			int num = 1;
-			string productName = this.Substring(array[0]);
-			int num2;
+			string[] fields = row.Split(',');
+			int afterNameIndex = 1;
+			string productName = this.Unquote(fields[0]);
+			int parsed;
 			// Name pieces are rejoined with commas until a field parses as an integer; for
-			// example, "A and B" pieces give "A,B", and num then indexes that integer field.
-			while (!int.TryParse(this.Substring(array[num]), out num2))
+			// example, "A and B" pieces give "A,B", and afterNameIndex then indexes that integer
+			// field.
+			while (!int.TryParse(this.Unquote(fields[afterNameIndex]), out parsed))
 			{
-				productName = productName + "," + this.Substring(array[num]);
-				num++;
+				productName = productName + "," + this.Unquote(fields[afterNameIndex]);
+				afterNameIndex++;
 			}
 			// Description pieces start six fields after that integer and run up to 82 fields
 			// before the end, concatenated without commas.
-			int num3 = num + 5;
-			string text = this.Substring(array[num3]);
-			num3++;
-			while (num3 < array.Length - 82)
+			int descriptionIndex = afterNameIndex + 5;
+			string description = this.Unquote(fields[descriptionIndex]);
+			descriptionIndex++;
+			while (descriptionIndex < fields.Length - 82)
 			{
-				text += this.Substring(array[num3]);
-				num3++;
+				description += this.Unquote(fields[descriptionIndex]);
+				descriptionIndex++;
 			}
-			ProductInfo productInfo = new ProductInfo();
-			productInfo.AddedDate = DateTime.UtcNow;
-			productInfo.BrandId = new int?(this.brandId);
-			productInfo.CategoryId = this.categoryId;
-			productInfo.TypeId = new int?(this.productType);
-			if (!string.IsNullOrEmpty(text))
+			ProductInfo product = new ProductInfo();
+			product.AddedDate = DateTime.UtcNow;
+			product.BrandId = this.brandId;
+			product.CategoryId = this.categoryId;
+			product.TypeId = this.typeId;
+			if (!string.IsNullOrEmpty(description))
 			{
 				// Doubled quotes become single quotes.
-				productInfo.Description = text.Replace("\"\"", "\"");
+				product.Description = description.Replace("\"\"", "\"");
 			}
-			productInfo.Hotsale = this.chkHot.Checked;
-			productInfo.InFocusImageUrl = this.Substring(array[num3 + 4]);
-			if (!string.IsNullOrEmpty(productInfo.InFocusImageUrl))
+			product.Hotsale = this.chkHot.Checked;
+			product.InFocusImageUrl = this.Unquote(fields[descriptionIndex + 4]);
+			if (!string.IsNullOrEmpty(product.InFocusImageUrl))
 			{
 				// The last three characters of the image field are cut off.
-				productInfo.InFocusImageUrl = productInfo.InFocusImageUrl.Substring(0, productInfo.InFocusImageUrl.Length - 3);
+				product.InFocusImageUrl = product.InFocusImageUrl.Substring(0, product.InFocusImageUrl.Length - 3);
 			}
-			productInfo.Latest = this.chkNew.Checked;
-			productInfo.ProductName = productName;
-			productInfo.Recommended = this.chkCommend.Checked;
+			product.Latest = this.chkNew.Checked;
+			product.ProductName = productName;
+			product.Recommended = this.chkCommend.Checked;
 			// Parsed with the invariant culture, as the export writes it, and throws if the field
 			// is not a number.
-			productInfo.SalePrice = decimal.Parse(this.Substring(array[num + 4]), CultureInfo.InvariantCulture);
-			productInfo.SpecialOffer = this.chkSpec.Checked;
+			product.SalePrice = decimal.Parse(this.Unquote(fields[afterNameIndex + 4]), CultureInfo.InvariantCulture);
+			product.SpecialOffer = this.chkSpec.Checked;
 			// Stock stays null when the field is empty once unquoted.
-			if (!string.IsNullOrEmpty(this.Substring(array[num + 1])))
+			if (!string.IsNullOrEmpty(this.Unquote(fields[afterNameIndex + 1])))
 			{
-				productInfo.Stock = new int?(int.Parse(this.Substring(array[num + 1])));
+				product.Stock = int.Parse(this.Unquote(fields[afterNameIndex + 1]));
 			}
-			productInfo.SupplierId = new int?(this.supplierId);
-			productInfo.ThumbnailsUrl = productInfo.InFocusImageUrl;
+			product.SupplierId = this.supplierId;
+			product.ThumbnailsUrl = product.InFocusImageUrl;
 			// Upselling is the inverse of the stock checkbox.
-			productInfo.Upselling = !this.chkStock.Checked;
-			productInfo.DataFrom = ProductFrom.Ebay;
-			return productInfo;
+			product.Upselling = !this.chkStock.Checked;
+			product.DataFrom = ProductFrom.Ebay;
+			return product;
 		}
 		/// <summary>
 		/// Removes at most one leading quote and one trailing quote.
 		/// </summary>
-		private string Substring(string str)
+		private string Unquote(string str)
 		{
 			if (str.StartsWith("\""))
 			{
@@ -517,11 +511,11 @@ namespace Lanvoza.Assistant
 			this.categoryId = Convert.ToInt32(this.dropCategories.SelectedValue);
 			this.brandId = Convert.ToInt32(this.dropBrandCategories.SelectedValue);
 			this.supplierId = Convert.ToInt32(this.dropSuppliers.SelectedValue);
-			this.productType = Convert.ToInt32(this.dropProductTypes.SelectedValue);
-			IList<ProductInfo> list = this.ParseProductList();
-			foreach (ProductInfo current in list)
+			this.typeId = Convert.ToInt32(this.dropProductTypes.SelectedValue);
+			IList<ProductInfo> products = this.ParseProductList();
+			foreach (ProductInfo product in products)
 			{
-				ShopHelper.AddProduct(this.currentShopname, current);
+				ShopHelper.AddProduct(this.currentShopname, product);
 			}
 			// Owner must be a MainForm, or this cast throws.
 			MainForm mainForm = (MainForm)base.Owner;
