@@ -44,7 +44,7 @@ namespace Lanvoza.Assistant
         private int categoryId;
         private int brandId;
         private int supplierId;
-        private int productType;
+        private int typeId;
         public FromPaipaiForm(string shopName)
         {
             this.InitializeComponent();
@@ -58,31 +58,31 @@ namespace Lanvoza.Assistant
             this.dropCategories.ValueMember = "CategoryId";
         }
 
-        private void AddChildCategories(IList<CategoryInfo> ds, DataTable categories, int parentCategoryId, string s)
+        private void AddChildCategories(IList<CategoryInfo> dataSource, DataTable categories, int parentCategoryId, string prefix)
         {
             DataRow[] rows = categories.Select("ParentCategoryId = " + parentCategoryId, "DisplaySequence ASC");
             if ((rows != null) && (rows.Length != 0))
             {
                 foreach (DataRow row in rows)
                 {
-                    ds.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), s + ((string)row["CategoryName"])));
-                    this.AddChildCategories(ds, categories, Convert.ToInt32(row["CategoryId"]), s + "    ");
+                    dataSource.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), prefix + ((string)row["CategoryName"])));
+                    this.AddChildCategories(dataSource, categories, Convert.ToInt32(row["CategoryId"]), prefix + "    ");
                 }
             }
         }
 
         private IList<CategoryInfo> GetCategoryDatasource()
         {
-            IList<CategoryInfo> list = new List<CategoryInfo>();
-            list.Add(new CategoryInfo(0, "无"));
+            IList<CategoryInfo> dataSource = new List<CategoryInfo>();
+            dataSource.Add(new CategoryInfo(0, "无"));
             DataTable categories = ShopHelper.GetCategories(this.currentShopname);
             DataRow[] rows = categories.Select("Depth = 1", "DisplaySequence ASC");
             foreach (DataRow row in rows)
             {
-                list.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), (string)row["CategoryName"]));
-                this.AddChildCategories(list, categories, Convert.ToInt32(row["CategoryId"]), "    ");
+                dataSource.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), (string)row["CategoryName"]));
+                this.AddChildCategories(dataSource, categories, Convert.ToInt32(row["CategoryId"]), "    ");
             }
-            return list;
+            return dataSource;
         }
 
         private void InitBrandCategories()
@@ -117,8 +117,8 @@ namespace Lanvoza.Assistant
             else
             {
                 this.openCSVDialog.Filter = "csv(*.csv)|*.csv";
-                DialogResult result1 = this.openCSVDialog.ShowDialog();      
-                if (result1 != DialogResult.OK)
+                DialogResult dialogResult = this.openCSVDialog.ShowDialog();      
+                if (dialogResult != DialogResult.OK)
                 {
                     base.Close();
                 }
@@ -136,10 +136,10 @@ namespace Lanvoza.Assistant
 
         private void LoadProducts()
         {
-            IList<ProductInfo> list = this.ParseProductList("");
-            foreach (ProductInfo info in list)
+            IList<ProductInfo> products = this.ParseProductList("");
+            foreach (ProductInfo product in products)
             {
-                string[] items = new string[] { info.ProductName, info.SalePrice.ToString("F", CultureInfo.InvariantCulture) };
+                string[] items = new string[] { product.ProductName, product.SalePrice.ToString("F", CultureInfo.InvariantCulture) };
                 ListViewItem item = new ListViewItem(items);
                 this.lvProducts.Items.Add(item);
             }
@@ -147,88 +147,88 @@ namespace Lanvoza.Assistant
 
         private IList<ProductInfo> ParseProductList(string imagePath)
         {
-            IList<ProductInfo> list = new List<ProductInfo>();
-            ProductInfo item = null;
-            int skuIndex = 0;
+            IList<ProductInfo> products = new List<ProductInfo>();
+            ProductInfo product = null;
+            int rowNumber = 0;
             using (CsvReader csv = new CsvReader(new StreamReader(this.csvFilename, Encoding.Default), true, '\t'))
             {
                 while (csv.ReadNextRecord())
                 {
-                    item = new ProductInfo();
-                    Random rand = new Random();
-                    skuIndex++;
-                    item.SKU = string.Format("{0}{1}", string.Concat(new object[] { rand.Next(9).ToString(), rand.Next(9), rand.Next(9), rand.Next(9), rand.Next(9) }), skuIndex);
-                    item.AddedDate =  DateTime.UtcNow;
-                    item.BrandId =  brandId;
-                    item.CategoryId =  categoryId;
-                    item.TypeId = productType;
-                    if (!string.IsNullOrEmpty(this.Substring(csv[30])))
+                    product = new ProductInfo();
+                    Random random = new Random();
+                    rowNumber++;
+                    product.SKU = string.Format("{0}{1}", string.Concat(new object[] { random.Next(9).ToString(), random.Next(9), random.Next(9), random.Next(9), random.Next(9) }), rowNumber);
+                    product.AddedDate =  DateTime.UtcNow;
+                    product.BrandId =  brandId;
+                    product.CategoryId =  categoryId;
+                    product.TypeId = typeId;
+                    if (!string.IsNullOrEmpty(this.Unquote(csv[30])))
                     {
                         string file = imagePath + "/" + csv[30];
                         if (File.Exists(file))
                         {
-                            item.Description = File.ReadAllText(file, Encoding.GetEncoding("gb2312"));
+                            product.Description = File.ReadAllText(file, Encoding.GetEncoding("gb2312"));
                         }
                     }
-                    item.Hotsale = this.chkHot.Checked;
-                    item.InFocusImageUrl = this.Substring( csv[25]);
-                    item.Latest = this.chkNew.Checked;
+                    product.Hotsale = this.chkHot.Checked;
+                    product.InFocusImageUrl = this.Unquote( csv[25]);
+                    product.Latest = this.chkNew.Checked;
 
-                    item.ProductName = this.Substring( csv[1]);
-                    item.Recommended = this.chkCommend.Checked;
+                    product.ProductName = this.Unquote( csv[1]);
+                    product.Recommended = this.chkCommend.Checked;
 
-                    item.SalePrice = decimal.Parse(this.Substring (csv[10]), CultureInfo.InvariantCulture);
-                    item.SpecialOffer = this.chkSpec.Checked;
-                    if (!string.IsNullOrEmpty(this.Substring(csv[6])))
+                    product.SalePrice = decimal.Parse(this.Unquote (csv[10]), CultureInfo.InvariantCulture);
+                    product.SpecialOffer = this.chkSpec.Checked;
+                    if (!string.IsNullOrEmpty(this.Unquote(csv[6])))
                     {
-                        item.Weight = Convert.ToInt32(decimal.Parse(this.Substring(csv[6]), CultureInfo.InvariantCulture));
+                        product.Weight = Convert.ToInt32(decimal.Parse(this.Unquote(csv[6]), CultureInfo.InvariantCulture));
                     }
                     if (!string.IsNullOrEmpty(csv[ 5]))
                     {
-                        item.Stock =  int.Parse(this.Substring(csv[5]));
+                        product.Stock =  int.Parse(this.Unquote(csv[5]));
                     }
-                    item.SupplierId =  supplierId;
+                    product.SupplierId =  supplierId;
 
-                    item.ThumbnailsUrl = this.Substring(csv[25]);
-                    item.Upselling = !this.chkStock.Checked;
-                    item.DataFrom = ProductFrom.Paipai;
+                    product.ThumbnailsUrl = this.Unquote(csv[25]);
+                    product.Upselling = !this.chkStock.Checked;
+                    product.DataFrom = ProductFrom.Paipai;
 
-                    list.Add(item);
+                    products.Add(product);
                 }
             }
-            return list;
+            return products;
         }
 
         private ProductInfo ParseProduct(string row)
         {
-            ProductInfo item = new ProductInfo();
+            ProductInfo product = new ProductInfo();
             string pattern = "\"(?<f1>.*?)\",\"(?<f2>.*?)\",(?<f3>.*?),\"(?<f4>.*?)\",\"(?<f5>.*?)\",(?<f6>.*?),(?<f7>.*?),\"(?<f8>.*?)\",(?<f9>.*?),(?<f10>.*?),(?<f11>.*?),\"(?<f12>.*?)\",\"(?<f13>.*?)\",(?<f14>.*?),(?<f15>.*?),(?<f16>.*?),(?<f17>.*?),(?<f18>.*?),(?<f19>.*?),(?<f20>.*?),(?<f21>.*?),(?<f22>.*?),\"(?<f23>.*?)\",(?<f24>.*?),\"(?<f25>.*?)\",\"(?<f26>.*?)\",(?<f27>.*?),(?<f28>.*?),\"(?<f29>.*?)\",\"(?<f30>.*?)\"";
             Regex regex = new Regex(pattern, RegexOptions.Compiled | RegexOptions.ExplicitCapture | RegexOptions.Singleline);
             Match match = regex.Match(row);
-            item.AddedDate = DateTime.UtcNow;
-            item.BrandId = brandId;
-            item.CategoryId = categoryId;
-            item.TypeId = productType;
-            if (!string.IsNullOrEmpty(this.Substring(match.Groups["f25"].Value)))
+            product.AddedDate = DateTime.UtcNow;
+            product.BrandId = brandId;
+            product.CategoryId = categoryId;
+            product.TypeId = typeId;
+            if (!string.IsNullOrEmpty(this.Unquote(match.Groups["f25"].Value)))
             {
-                item.Description = this.Substring(match.Groups["f25"].Value).Replace("\"\"", "\"");
+                product.Description = this.Unquote(match.Groups["f25"].Value).Replace("\"\"", "\"");
             }
-            item.Hotsale = this.chkHot.Checked;
-            item.InFocusImageUrl = this.Substring(match.Groups["f24"].Value);
-            item.Latest = this.chkNew.Checked;
-            item.ProductName = this.Substring(match.Groups["f1"].Value);
-            item.Recommended = this.chkCommend.Checked;
-            item.SalePrice = decimal.Parse(this.Substring(match.Groups["f10"].Value));
-            item.SpecialOffer = this.chkSpec.Checked;
+            product.Hotsale = this.chkHot.Checked;
+            product.InFocusImageUrl = this.Unquote(match.Groups["f24"].Value);
+            product.Latest = this.chkNew.Checked;
+            product.ProductName = this.Unquote(match.Groups["f1"].Value);
+            product.Recommended = this.chkCommend.Checked;
+            product.SalePrice = decimal.Parse(this.Unquote(match.Groups["f10"].Value));
+            product.SpecialOffer = this.chkSpec.Checked;
             if (!string.IsNullOrEmpty(match.Groups["f6"].Value))
             {
-                item.Stock = int.Parse(this.Substring(match.Groups["f6"].Value));
+                product.Stock = int.Parse(this.Unquote(match.Groups["f6"].Value));
             }
-            item.SupplierId = supplierId;
-            item.ThumbnailsUrl = this.Substring(match.Groups["f24"].Value);
-            item.Upselling = !this.chkStock.Checked;
-            item.DataFrom = ProductFrom.Paipai;
-            return item;
+            product.SupplierId = supplierId;
+            product.ThumbnailsUrl = this.Unquote(match.Groups["f24"].Value);
+            product.Upselling = !this.chkStock.Checked;
+            product.DataFrom = ProductFrom.Paipai;
+            return product;
         }
 
         private void btnImport_Click(object sender, EventArgs e)
@@ -236,28 +236,28 @@ namespace Lanvoza.Assistant
             this.categoryId = Convert.ToInt32(this.dropCategories.SelectedValue);
             this.brandId = Convert.ToInt32(this.dropBrandCategories.SelectedValue);
             this.supplierId = Convert.ToInt32(this.dropSuppliers.SelectedValue);
-            this.productType = Convert.ToInt32(this.dropProductTypes.SelectedValue);
-            FileInfo info = new FileInfo(this.csvFilename);
-            string imagePath = info.DirectoryName;
-            if (Directory.Exists(string.Format("{0}/{1}", imagePath, info.Name.Substring(0, info.Name.IndexOf('.')))))
+            this.typeId = Convert.ToInt32(this.dropProductTypes.SelectedValue);
+            FileInfo fileInfo = new FileInfo(this.csvFilename);
+            string imagePath = fileInfo.DirectoryName;
+            if (Directory.Exists(string.Format("{0}/{1}", imagePath, fileInfo.Name.Substring(0, fileInfo.Name.IndexOf('.')))))
             {
-                imagePath = string.Format("{0}/{1}", imagePath, info.Name.Substring(0, info.Name.IndexOf('.')));
+                imagePath = string.Format("{0}/{1}", imagePath, fileInfo.Name.Substring(0, fileInfo.Name.IndexOf('.')));
             }
             else if (Directory.Exists(string.Format("{0}/images", imagePath)))
             {
                 imagePath = string.Format("{0}/images", imagePath);
             }
-            IList<ProductInfo> list = this.ParseProductList(imagePath);
-            foreach (ProductInfo info3 in list)
+            IList<ProductInfo> products = this.ParseProductList(imagePath);
+            foreach (ProductInfo product in products)
             {
-                ShopHelper.AddPPProduct(currentShopname,imagePath, info3);
+                ShopHelper.AddPPProduct(currentShopname,imagePath, product);
             }
-            MainForm owner = (MainForm)base.Owner;
-            owner.LoadProducts();
+            MainForm mainForm = (MainForm)base.Owner;
+            mainForm.LoadProducts();
             base.Close();
         }
 
-        private string Substring(string str)
+        private string Unquote(string str)
         {
             if (str.StartsWith("\""))
             {
