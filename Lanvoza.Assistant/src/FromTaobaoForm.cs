@@ -274,18 +274,18 @@ namespace Lanvoza.Assistant
 
         /// <summary>
         /// Appends, depth first, every row whose ParentCategoryId equals parentCategoryId, in
-        /// DisplaySequence order. Each level adds four spaces to the prefix s. Recursion stops when
+        /// DisplaySequence order. Each level adds four spaces to the prefix. Recursion stops when
         /// a category has no child rows.
         /// </summary>
-        private void AddChildCategories(IList<CategoryInfo> ds, System.Data.DataTable categories, int parentCategoryId, string s)
+        private void AddChildCategories(IList<CategoryInfo> dataSource, System.Data.DataTable categories, int parentCategoryId, string prefix)
         {
-            DataRow[] rowArray = categories.Select("ParentCategoryId = " + parentCategoryId, "DisplaySequence ASC");
-            if ((rowArray != null) && (rowArray.Length != 0))
+            DataRow[] rows = categories.Select("ParentCategoryId = " + parentCategoryId, "DisplaySequence ASC");
+            if ((rows != null) && (rows.Length != 0))
             {
-                foreach (DataRow row in rowArray)
+                foreach (DataRow row in rows)
                 {
-                    ds.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), s + ((string)row["CategoryName"])));
-                    this.AddChildCategories(ds, categories, Convert.ToInt32(row["CategoryId"]), s + "    ");
+                    dataSource.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), prefix + ((string)row["CategoryName"])));
+                    this.AddChildCategories(dataSource, categories, Convert.ToInt32(row["CategoryId"]), prefix + "    ");
                 }
             }
         }
@@ -297,16 +297,16 @@ namespace Lanvoza.Assistant
         /// </summary>
         private IList<CategoryInfo> GetCategoryDatasource()
         {
-            IList<CategoryInfo> ds = new List<CategoryInfo>();
-            ds.Add(new CategoryInfo(0, "无"));
+            IList<CategoryInfo> dataSource = new List<CategoryInfo>();
+            dataSource.Add(new CategoryInfo(0, "无"));
             System.Data.DataTable categories = ShopHelper.GetCategories(this.currentShopname);
-            DataRow[] rowArray = categories.Select("Depth = 1", "DisplaySequence ASC");
-            foreach (DataRow row in rowArray)
+            DataRow[] rows = categories.Select("Depth = 1", "DisplaySequence ASC");
+            foreach (DataRow row in rows)
             {
-                ds.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), (string)row["CategoryName"]));
-                this.AddChildCategories(ds, categories, Convert.ToInt32(row["CategoryId"]), "    ");
+                dataSource.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), (string)row["CategoryName"]));
+                this.AddChildCategories(dataSource, categories, Convert.ToInt32(row["CategoryId"]), "    ");
             }
-            return ds;
+            return dataSource;
         }
 
         private void InitBrandCategories()
@@ -345,8 +345,8 @@ namespace Lanvoza.Assistant
             else
             {
                 this.openCSVDialog.Filter = "csv(*.csv)|*.csv";
-                DialogResult result = this.openCSVDialog.ShowDialog();
-                if (result != DialogResult.OK)
+                DialogResult dialogResult = this.openCSVDialog.ShowDialog();
+                if (dialogResult != DialogResult.OK)
                 {
                     base.Close();
                 }
@@ -380,13 +380,13 @@ namespace Lanvoza.Assistant
         {
             // True marks the first line as a header, which is skipped; fields are tab-separated
             // and decoded with the system's default ANSI code page.
-            using (CsvReader textReader = new CsvReader(new StreamReader(this.csvFilename, Encoding.Default), true, '\t'))
+            using (CsvReader csv = new CsvReader(new StreamReader(this.csvFilename, Encoding.Default), true, '\t'))
             {
-                while (textReader.ReadNextRecord())
+                while (csv.ReadNextRecord())
                 {
                     // Column 0 is shown as the name and column 7 as the price, matching the two
                     // list columns.
-                    ListViewItem item = new ListViewItem(new string[] { textReader[0], textReader[7] });
+                    ListViewItem item = new ListViewItem(new string[] { csv[0], csv[7] });
                     this.lvProducts.Items.Add(item);
                 }
             }
@@ -400,61 +400,61 @@ namespace Lanvoza.Assistant
             int brandId = Convert.ToInt32(this.dropBrandCategories.SelectedValue);
             int supplierId = Convert.ToInt32(this.dropSuppliers.SelectedValue);
             int typeId = Convert.ToInt32(this.dropProductTypes.SelectedValue);
-            using (CsvReader textReader = new CsvReader(new StreamReader(this.csvFilename, Encoding.Default), true, '\t'))
+            using (CsvReader csv = new CsvReader(new StreamReader(this.csvFilename, Encoding.Default), true, '\t'))
             {
-                int row = 0;
-                while (textReader.ReadNextRecord())
+                int rowNumber = 0;
+                while (csv.ReadNextRecord())
                 {
-                    row++;
+                    rowNumber++;
                     ProductInfo product = new ProductInfo();
                     Random random = new Random();
                     // Five random digits, each 0 to 8, followed by the row number. Because the
                     // prefix is always five characters, every SKU within one import differs; for
                     // example, digits 30417 on row 12 give "3041712".
-                    product.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), row);
+                    product.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), rowNumber);
                     product.AddedDate = DateTime.UtcNow;
-                    product.BrandId = new int?(brandId);
-                    product.TypeId = new int?(typeId);
+                    product.BrandId = brandId;
+                    product.TypeId = typeId;
                     product.CategoryId = categoryId;
                     // Collapses the CSV-style doubled quotes, then strips any quotes still
                     // wrapping the text.
-                    product.Description = textReader[0x18];
+                    product.Description = csv[0x18];
                     if (!string.IsNullOrEmpty(product.Description))
                     {
                         product.Description = product.Description.Replace("\"\"", "\"");
-                        product.Description = Trim(product.Description);
+                        product.Description = TrimQuotes(product.Description);
                     }
                     product.Hotsale = this.chkHot.Checked;
                     // A value from column 35 is kept as read; only when it is empty is column 25
                     // used, and that fallback is quote-trimmed.
-                    product.InFocusImageUrl = textReader[0x23];
+                    product.InFocusImageUrl = csv[0x23];
                     if (string.IsNullOrEmpty(product.InFocusImageUrl))
                     {
-                        product.InFocusImageUrl = textReader[0x19];
-                        product.InFocusImageUrl = Trim(product.InFocusImageUrl);
+                        product.InFocusImageUrl = csv[0x19];
+                        product.InFocusImageUrl = TrimQuotes(product.InFocusImageUrl);
                     }
                     product.Latest = this.chkNew.Checked;
-                    product.ProductName = textReader[0];
+                    product.ProductName = csv[0];
                     if (!string.IsNullOrEmpty(product.ProductName))
                     {
-                        product.ProductName = Trim(product.ProductName);
+                        product.ProductName = TrimQuotes(product.ProductName);
                     }
                     product.Recommended = this.chkCommend.Checked;
                     // decimal.Parse uses the invariant culture, as the export writes it, and throws
                     // on an empty or malformed price. That ends the loop, and products already added
                     // stay saved.
-                    product.SalePrice = decimal.Parse(textReader[7], System.Globalization.CultureInfo.InvariantCulture);
+                    product.SalePrice = decimal.Parse(csv[7], System.Globalization.CultureInfo.InvariantCulture);
                     product.SpecialOffer = this.chkSpec.Checked;
                     // Stock is set only when column 9 has text; otherwise it is left unset.
-                    if (!string.IsNullOrEmpty(textReader[9]))
+                    if (!string.IsNullOrEmpty(csv[9]))
                     {
-                        product.Stock = new int?(int.Parse(textReader[9]));
+                        product.Stock = int.Parse(csv[9]);
                     }
-                    product.SupplierId = new int?(supplierId);
-                    product.ThumbnailsUrl = textReader[0x19];
+                    product.SupplierId = supplierId;
+                    product.ThumbnailsUrl = csv[0x19];
                     if (!string.IsNullOrEmpty(product.ThumbnailsUrl))
                     {
-                        product.ThumbnailsUrl = Trim(product.ThumbnailsUrl);
+                        product.ThumbnailsUrl = TrimQuotes(product.ThumbnailsUrl);
                     }
 
                     // Ticking the stock box means the product is saved but not put on sale.
@@ -463,14 +463,14 @@ namespace Lanvoza.Assistant
 
                     // Pictures are expected in the images folder beside the CSV, the same folder
                     // the Load handler looked for.
-                    string fileDirectory = this.csvFilename.Substring(0, this.csvFilename.LastIndexOf(@"/") + 1) + @"images/";
-                    ShopHelper.AddProduct(this.currentShopname, fileDirectory, product);
+                    string imagePath = this.csvFilename.Substring(0, this.csvFilename.LastIndexOf(@"/") + 1) + @"images/";
+                    ShopHelper.AddProduct(this.currentShopname, imagePath, product);
                 }
             }
             // Requires the dialog to have been shown with a MainForm as its Owner; otherwise this
             // cast or call fails after all products are saved.
-            MainForm owner = (MainForm)base.Owner;
-            owner.LoadProducts();
+            MainForm mainForm = (MainForm)base.Owner;
+            mainForm.LoadProducts();
 
             base.Close();
         }
@@ -479,7 +479,7 @@ namespace Lanvoza.Assistant
         /// Removes every leading and trailing double quote, not just one pair: "\"\"abc\"" becomes
         /// "abc". An empty string comes back unchanged.
         /// </summary>
-        private static string Trim(string str)
+        private static string TrimQuotes(string str)
         {
             while (str.StartsWith("\""))
             {
@@ -494,9 +494,9 @@ namespace Lanvoza.Assistant
 
 
         /// <summary>
-        /// Removes at most one quote from each end, so "\"\"a\"" becomes "\"a", unlike Trim.
+        /// Removes at most one quote from each end, so "\"\"a\"" becomes "\"a", unlike TrimQuotes.
         /// </summary>
-        private string Substring(string str)
+        private string Unquote(string str)
         {
             if (str.StartsWith("\""))
             {
