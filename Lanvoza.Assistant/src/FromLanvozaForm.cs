@@ -172,7 +172,7 @@ namespace Lanvoza.Assistant
             base.ShowIcon = false;
             base.ShowInTaskbar = false;
             this.Text = "从HishopXLS文件导入";
-            base.Load += new EventHandler(this.ImportLanvozaProductInfo_Load);
+            base.Load += new EventHandler(this.FromLanvozaForm_Load);
             this.groupBox2.ResumeLayout(false);
             this.groupBox2.PerformLayout();
             this.groupBox1.ResumeLayout(false);
@@ -197,7 +197,7 @@ namespace Lanvoza.Assistant
         }
 
         //递归的提取所有商品分类
-        private void AddChildCategories(IList<CategoryInfo> ds, DataTable categories, int parentCategoryId, string s)
+        private void AddChildCategories(IList<CategoryInfo> dataSource, DataTable categories, int parentCategoryId, string prefix)
         {
             // Picks the direct children of parentCategoryId in DisplaySequence order. Each level
             // adds four spaces to the prefix, so a grandchild of a top category shows with eight
@@ -212,21 +212,21 @@ namespace Lanvoza.Assistant
 
             foreach (DataRow row in rows)
             {
-                ds.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), s + (string)row["CategoryName"]));
+                dataSource.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), prefix + (string)row["CategoryName"]));
 
                 // Recursing right after adding the row keeps the list depth-first, with each
                 // parent directly followed by its whole subtree.
-                AddChildCategories(ds, categories, Convert.ToInt32(row["CategoryId"]), s + "    ");
+                AddChildCategories(dataSource, categories, Convert.ToInt32(row["CategoryId"]), prefix + "    ");
             }
         }
 
         //获取商品类别数据源
         private IList<CategoryInfo> GetCategoryDatasource()
         {
-            IList<CategoryInfo> cates = new List<CategoryInfo>();
+            IList<CategoryInfo> dataSource = new List<CategoryInfo>();
             // Id 0 comes first so the user can choose no category; on import that 0 becomes the
             // product's CategoryId.
-            cates.Add(new CategoryInfo(0, "无"));
+            dataSource.Add(new CategoryInfo(0, "无"));
 
             DataTable categories = ShopHelper.GetCategories(this.currentShopname);
             // Only depth-1 rows start the walk; deeper rows are reached through recursion under
@@ -234,12 +234,12 @@ namespace Lanvoza.Assistant
             DataRow[] rows = categories.Select("Depth = 1", "DisplaySequence ASC");
             foreach (DataRow row in rows)
             {
-                cates.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), (string)row["CategoryName"]));
+                dataSource.Add(new CategoryInfo(Convert.ToInt32(row["CategoryId"]), (string)row["CategoryName"]));
 
-                this.AddChildCategories(cates, categories, Convert.ToInt32(row["CategoryId"]), "    ");
+                this.AddChildCategories(dataSource, categories, Convert.ToInt32(row["CategoryId"]), "    ");
             }
 
-            return cates;
+            return dataSource;
         }
 
         //初始化品牌类别
@@ -259,7 +259,7 @@ namespace Lanvoza.Assistant
         }
 
         //去除首尾的“”号
-        private string Substring(string str)
+        private string Unquote(string str)
         {
             // Removes at most one quote from each end: "\"abc\"" becomes abc, and a lone "\""
             // becomes an empty string.
@@ -289,7 +289,7 @@ namespace Lanvoza.Assistant
         }
 
         //窗口加载时事件，初始化品牌、分类及供应商信息，读取商品信息读取数据到控件上
-        private void ImportLanvozaProductInfo_Load(object sender, EventArgs e)
+        private void FromLanvozaForm_Load(object sender, EventArgs e)
         {
             this.shop = LocalHelper.GetShopInfo(this.currentShopname);
             if (this.shop == null)
@@ -302,8 +302,8 @@ namespace Lanvoza.Assistant
                 this.openCSVDialog.Filter = "mdb(*.mdb)|*.mdb";
                 // The file dialog opens during Load, before this form is shown; cancelling closes
                 // the form with all lists empty.
-                DialogResult isOk = this.openCSVDialog.ShowDialog();
-                if (isOk != DialogResult.OK)
+                DialogResult dialogResult = this.openCSVDialog.ShowDialog();
+                if (dialogResult != DialogResult.OK)
                 {
                     base.Close();
                 }
@@ -338,8 +338,8 @@ namespace Lanvoza.Assistant
 
             // The dialog must be shown with a MainForm as owner; any other owner type makes this
             // cast throw.
-            MainForm ownerForm = (MainForm)base.Owner;
-            ownerForm.LoadProducts();
+            MainForm mainForm = (MainForm)base.Owner;
+            mainForm.LoadProducts();
             base.Close();
 
         }
