@@ -353,7 +353,7 @@ namespace Lanvoza.Assistant
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.Text = "导出到易趣CSV文件";
-            this.Load += new System.EventHandler(this.ToEbayFrom_Load);
+            this.Load += new System.EventHandler(this.ToEbayForm_Load);
             this.groupBox2.ResumeLayout(false);
             this.groupBox2.PerformLayout();
             this.groupBox1.ResumeLayout(false);

@@ -119,7 +119,7 @@ namespace Lanvoza.Assistant
             return list;
         }
 
-        private void ToEbayFrom_Load(object sender, EventArgs e)
+        private void ToEbayForm_Load(object sender, EventArgs e)
         {
             //检测店铺是否存在
             shop = LocalHelper.GetShopInfo(this.currentShopname);
