@@ -237,16 +237,16 @@ namespace Lanvoza.Assistant
                 return;
             }
             DateTime now = DateTime.Now;
-            string selectedPath = this.exportFolderBrowser.SelectedPath;
+            string folderName = this.exportFolderBrowser.SelectedPath;
 
             // Date and time parts are not zero-padded, so 5 minutes 9 seconds end the name in 59
             // rather than 0509.
-            string exportFileName = selectedPath + string.Format("/eb{0}{1}{2}{3}{4}{5}.csv", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
-            string exportFolder = selectedPath + "/images";
-            string noticeFileName = selectedPath + "/说明.txt";
+            string ebayCsvFilePath = folderName + string.Format("/eb{0}{1}{2}{3}{4}{5}.csv", now.Year, now.Month, now.Day, now.Hour, now.Minute, now.Second);
+            string imageFolderPath = folderName + "/images";
+            string descFilePath = folderName + "/说明.txt";
             // The folder, CSV path, images folder and notes path go along with the shop name and
             // ids; the form closes once this returns.
-            ShopHelper.SaveToEbayCSV(settings, currentShopname, productList, selectedPath, exportFileName, exportFolder, noticeFileName);
+            ShopHelper.SaveToEbayCSV(settings, currentShopname, productList, folderName, ebayCsvFilePath, imageFolderPath, descFilePath);
 
             this.Close();
         }
