@@ -25,7 +25,7 @@ namespace Lanvoza.Assistant
         private int PostCount;
         private string currentShopname;
 
-        private static string _flag;
+        private static string _extractFolder;
 
         private System.ComponentModel.IContainer components;
         private System.Drawing.Printing.PrintDocument print_doc;
@@ -116,7 +116,7 @@ namespace Lanvoza.Assistant
                 {
                     try
                     {
-                        if (Directory.Exists(dir) && (string.IsNullOrEmpty(_flag) || !dir.Contains(_flag)))
+                        if (Directory.Exists(dir) && (string.IsNullOrEmpty(_extractFolder) || !dir.Contains(_extractFolder)))
                         {
                             Directory.Delete(dir, true);
                         }
@@ -125,18 +125,18 @@ namespace Lanvoza.Assistant
                     { }
                 }
             }
-            _flag = DateTime.Now.ToString("yyyyMMddHHmmss");
-            string extractPath = string.Format("{0}/Data/{1}", appPath, _flag);
+            _extractFolder = DateTime.Now.ToString("yyyyMMddHHmmss");
+            string extractPath = string.Format("{0}/Data/{1}", appPath, _extractFolder);
             if (!Directory.Exists(extractPath))
             {
                 Directory.CreateDirectory(extractPath);
             }
             try
             {
-                ZipInputStream s = new ZipInputStream(File.OpenRead(file));
+                ZipInputStream zipStream = new ZipInputStream(File.OpenRead(file));
 
                 ZipEntry theEntry;
-                while ((theEntry = s.GetNextEntry()) != null) {
+                while ((theEntry = zipStream.GetNextEntry()) != null) {
 
                     string fileName = Path.GetFileName(theEntry.Name);
                     if (fileName != String.Empty) {
@@ -149,7 +149,7 @@ namespace Lanvoza.Assistant
                         int size = 2048;
                         byte[] data = new byte[2048];
                         while (true) {
-                            size = s.Read(data, 0, data.Length);
+                            size = zipStream.Read(data, 0, data.Length);
                             if (size > 0) {
                                 streamWriter.Write(data, 0, size);
                             }
@@ -161,7 +161,7 @@ namespace Lanvoza.Assistant
 
                     }
                 }
-                s.Close();
+                zipStream.Close();
                 return true;
             }
             catch (Exception ex)
@@ -251,9 +251,9 @@ namespace Lanvoza.Assistant
         {
             try
             {
-                post_doc.Load(string.Format("{0}/Data/{1}/post.xml", appPath,_flag));
+                post_doc.Load(string.Format("{0}/Data/{1}/post.xml", appPath,_extractFolder));
                 //数据列属性
-                data_doc.Load(string.Format("{0}/Data/{1}/orders.xml", appPath, _flag));
+                data_doc.Load(string.Format("{0}/Data/{1}/orders.xml", appPath, _extractFolder));
                 PostCount = data_doc.SelectSingleNode("orders").ChildNodes.Count;
             }
             catch (Exception ex)
@@ -266,9 +266,9 @@ namespace Lanvoza.Assistant
             XmlNode postNode = post_doc.SelectSingleNode("printer/size");
             if (postNode != null)
             {
-                string[] tmp = postNode.InnerText.Split(':');
-                ntxt_post_w.Value =  decimal.Parse(tmp[0]);
-                ntxt_post_h.Value = decimal.Parse(tmp[1]);
+                string[] size = postNode.InnerText.Split(':');
+                ntxt_post_w.Value =  decimal.Parse(size[0]);
+                ntxt_post_h.Value = decimal.Parse(size[1]);
             }
 
             //快递单图片
@@ -279,7 +279,7 @@ namespace Lanvoza.Assistant
                 // 窗口被遮住再露出才显示；复制成 32 位 ARGB 位图，窗口一打开就画出
                 // 复制后即释放文件中的图，不再锁住解压目录里的图片文件
                 Image img;
-                using (Image file = Image.FromFile(string.Format("{0}/Data/{1}/{2}", appPath,_flag,postNode.InnerText)))
+                using (Image file = Image.FromFile(string.Format("{0}/Data/{1}/{2}", appPath,_extractFolder,postNode.InnerText)))
                     img = new Bitmap(file);
                 scale = (float)(Convert.ToDecimal(img.Height) / ntxt_post_h.Value);
                 Graphics g = Graphics.FromImage(img);
@@ -437,11 +437,11 @@ namespace Lanvoza.Assistant
             Brush blackBrush = new SolidBrush(Color.Black);
             Pen blackPen = new Pen(blackBrush);
 
-            XmlNode data = null;
+            XmlNode order = null;
             if ( data_doc.SelectSingleNode("orders").ChildNodes.Count > 0)
             {
-                data = data_doc.SelectSingleNode("orders").ChildNodes[0];
-                data_doc.SelectSingleNode("orders").RemoveChild(data);
+                order = data_doc.SelectSingleNode("orders").ChildNodes[0];
+                data_doc.SelectSingleNode("orders").RemoveChild(order);
             }
 
             if (data_doc.SelectSingleNode("orders").ChildNodes.Count <= 0)
@@ -449,17 +449,17 @@ namespace Lanvoza.Assistant
                 operation = Operation.PrintOver;
             }
 
-            if (data != null)
+            if (order != null)
             {
                 foreach (XmlNode node in post_doc.SelectNodes("printer/item"))
                 {
                     string name = node.SelectSingleNode("name").InnerText.Trim();
                     name = name.Substring(0, name.IndexOf('_'));
 
-                    XmlNode nodeData = data.SelectSingleNode("item[name='"+ name +"']");
-                    if (nodeData != null)
+                    XmlNode orderItem = order.SelectSingleNode("item[name='"+ name +"']");
+                    if (orderItem != null)
                     {
-                        string value = nodeData.SelectSingleNode("rename").InnerText;
+                        string value = orderItem.SelectSingleNode("rename").InnerText;
                         string fontsize = node.SelectSingleNode("fontsize").InnerText.Trim();
                         FontStyle fontStyle = FontStyle.Regular;
                         if (node.SelectSingleNode("border").InnerText.Trim() == "1")
