@@ -312,7 +312,7 @@ namespace Lanvoza.Assistant.Tests
         private static void Drop(Form form, string file)
         {
             DataObject data = new DataObject(DataFormats.FileDrop, new[] { file });
-            TestShop.Call(form, "frmMain_DragDrop", form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.None));
+            TestShop.Call(form, "PrintData_DragDrop", form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.None));
         }
 
         private static IEnumerable<bool> Pixels(Bitmap picture, int x, int y, int width, int height, Func<Color, bool> test)

@@ -509,7 +509,7 @@ namespace Lanvoza.Assistant
             btn_adjust.Enabled = true ; 
         }
 
-        private void frmMain_DragEnter(object sender, DragEventArgs e)
+        private void PrintData_DragEnter(object sender, DragEventArgs e)
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
                 e.Effect = DragDropEffects.Move;
@@ -517,7 +517,7 @@ namespace Lanvoza.Assistant
                 e.Effect = DragDropEffects.None;
         }
 
-        private void frmMain_DragDrop(object sender, DragEventArgs e)
+        private void PrintData_DragDrop(object sender, DragEventArgs e)
         {
             string[] files = (string[])e.Data.GetData(DataFormats.FileDrop, false);
             string file = files.GetValue(0).ToString();
@@ -822,8 +822,8 @@ namespace Lanvoza.Assistant
             this.MinimizeBox = false;
             this.Name = "PrintData";
             this.Text = "打印快递单";
-            this.DragDrop += new System.Windows.Forms.DragEventHandler(this.frmMain_DragDrop);
-            this.DragEnter += new System.Windows.Forms.DragEventHandler(this.frmMain_DragEnter);
+            this.DragDrop += new System.Windows.Forms.DragEventHandler(this.PrintData_DragDrop);
+            this.DragEnter += new System.Windows.Forms.DragEventHandler(this.PrintData_DragEnter);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.gp_params.ResumeLayout(false);
             this.gp_params.PerformLayout();
