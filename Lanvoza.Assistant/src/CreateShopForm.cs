@@ -67,8 +67,8 @@ namespace Lanvoza.Assistant
         {
             try
             {
-                LanvozaService his = GetHiService();
-                return his.TestConnection();
+                LanvozaService service = GetHiService();
+                return service.TestConnection();
             }
             catch
             {
@@ -81,22 +81,22 @@ namespace Lanvoza.Assistant
         /// </summary>
         private LanvozaService GetHiService()
         {
-            ProxyInfo pr = null;
+            ProxyInfo proxy = null;
             if (chkUseAgent.Checked)
             {
-                pr = new ProxyInfo();
-                pr.UseProxy = true;
-                pr.Host = txtAgentUrl.Text.Trim();
-                pr.Port = int.Parse(txtAgentPort.Text.Trim());
-                pr.NeedLogin = chkAgentNeedLogin.Checked;
-                if (pr.NeedLogin)
+                proxy = new ProxyInfo();
+                proxy.UseProxy = true;
+                proxy.Host = txtAgentUrl.Text.Trim();
+                proxy.Port = int.Parse(txtAgentPort.Text.Trim());
+                proxy.NeedLogin = chkAgentNeedLogin.Checked;
+                if (proxy.NeedLogin)
                 {
-                    pr.Password = txtAgentPassword.Text;
-                    pr.Username = txtAgentUsername.Text.Trim();
+                    proxy.Password = txtAgentPassword.Text;
+                    proxy.Username = txtAgentUsername.Text.Trim();
                 }
             }
 
-            return HiServiceFactory.GetServiceInstance(txtServiceUrl.Text.Trim(), txtUsername.Text.Trim(), this.GetEncryptPassword(), pr);
+            return HiServiceFactory.GetServiceInstance(txtServiceUrl.Text.Trim(), txtUsername.Text.Trim(), this.GetEncryptPassword(), proxy);
         }
 
         /// <summary>
@@ -104,12 +104,12 @@ namespace Lanvoza.Assistant
         /// </summary>
         private string GetEncryptPassword()
         {
-            string pwd = "";
+            string encryptedPassword = "";
             try
             {
                 using (Cryptographer crypto = new Cryptographer(false, true, this.txtKey.Text.Trim(), this.txtIV.Text.Trim()))
                 {
-                    pwd = crypto.Encrypt(this.txtPassword.Text);
+                    encryptedPassword = crypto.Encrypt(this.txtPassword.Text);
                 }
             }
             catch
@@ -117,7 +117,7 @@ namespace Lanvoza.Assistant
                 MessageBox.Show("无效的密钥");
             }
 
-            return pwd;
+            return encryptedPassword;
         }
 
         /// <summary>
@@ -149,51 +149,51 @@ namespace Lanvoza.Assistant
                 MessageBox.Show("无法连接到网店!", "测试连接", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            LanvozaService his = GetHiService();
+            LanvozaService service = GetHiService();
 
             // "domain;version": DomainName is the part before ';', ShopVersion the part after it.
-            string[] s = his.GetSettings().Split(new char[] { ';' });
+            string[] settings = service.GetSettings().Split(';');
 
-            ShopInfo si = new ShopInfo();
-            si.AdminName = txtUsername.Text.Trim();
-            si.DomainName = s[0];
-            si.Enabled = true;
-            si.Password = this.GetEncryptPassword();
-            si.Key = txtKey.Text;
-            si.IV = txtIV.Text;
-            si.UseProxy = chkUseAgent.Checked;
-            if (si.UseProxy)
+            ShopInfo shop = new ShopInfo();
+            shop.AdminName = txtUsername.Text.Trim();
+            shop.DomainName = settings[0];
+            shop.Enabled = true;
+            shop.Password = this.GetEncryptPassword();
+            shop.Key = txtKey.Text;
+            shop.IV = txtIV.Text;
+            shop.UseProxy = chkUseAgent.Checked;
+            if (shop.UseProxy)
             {
-                si.ProxyAddress = txtAgentUrl.Text.Trim();
-                si.ProxyPort = int.Parse(txtAgentPort.Text.Trim());
-                si.ProxyNeedLogin = chkAgentNeedLogin.Checked;
-                if (si.ProxyNeedLogin)
+                shop.ProxyAddress = txtAgentUrl.Text.Trim();
+                shop.ProxyPort = int.Parse(txtAgentPort.Text.Trim());
+                shop.ProxyNeedLogin = chkAgentNeedLogin.Checked;
+                if (shop.ProxyNeedLogin)
                 {
-                    si.ProxyUsername = txtAgentUsername.Text.Trim();
-                    si.ProxyPassword = txtAgentPassword.Text;
+                    shop.ProxyUsername = txtAgentUsername.Text.Trim();
+                    shop.ProxyPassword = txtAgentPassword.Text;
                 }
             }
-            si.ServiceUrl = txtServiceUrl.Text.Trim();
-            si.ShopName = txtShopName.Text.Trim();
-            si.ShopVersion = s[1];
+            shop.ServiceUrl = txtServiceUrl.Text.Trim();
+            shop.ShopName = txtShopName.Text.Trim();
+            shop.ShopVersion = settings[1];
 
-            if (!LocalHelper.CreateShop(si))
+            if (!LocalHelper.CreateShop(shop))
             {
                 MessageBox.Show("创建店铺失败!", "创建", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
             // The shop's own database is a copy of the template, beside its images folder.
-            string shopPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + si.ShopName + "/";
+            string shopPath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shop.ShopName + "/";
             Directory.CreateDirectory(shopPath + "images/");
             File.Copy(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "template/Data.mdb", shopPath + "Data.mdb");
 
             this.Cursor = Cursors.WaitCursor;
-            ShopHelper.UpdateSuppliers(his.GetSuppliers(), si.ShopName);
-            ShopHelper.UpdateProductTypes(his.GetProductTypes(), si.ShopName);
-            ShopHelper.UpdateBrandCategories(his.GetBrandCategories(), si.ShopName);
-            ShopHelper.UpdateCategories(his.GetCategories(), si.ShopName);
-            ShopHelper.UpdateAttributes(his.GetAttributes(), si.ShopName);
+            ShopHelper.UpdateSuppliers(service.GetSuppliers(), shop.ShopName);
+            ShopHelper.UpdateProductTypes(service.GetProductTypes(), shop.ShopName);
+            ShopHelper.UpdateBrandCategories(service.GetBrandCategories(), shop.ShopName);
+            ShopHelper.UpdateCategories(service.GetCategories(), shop.ShopName);
+            ShopHelper.UpdateAttributes(service.GetAttributes(), shop.ShopName);
             this.Cursor = Cursors.Default;
 
             MessageBox.Show("创建店铺成功!", "创建", MessageBoxButtons.OK, MessageBoxIcon.Information);
