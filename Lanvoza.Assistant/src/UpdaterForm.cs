@@ -58,9 +58,9 @@ namespace Lanvoza.Assistant
 
         private void ShowItem(string shopName, string nextItem)
         {
-            string text = string.Format("正在更新店铺[{0}]的{1}...", shopName, nextItem);
-            this.lblStatus.Text = text;
-            this.lstItems.Items.Add(text);
+            string status = string.Format("正在更新店铺[{0}]的{1}...", shopName, nextItem);
+            this.lblStatus.Text = status;
+            this.lstItems.Items.Add(status);
             this.lstItems.TopIndex = this.lstItems.Items.Count - 1;
         }
 
