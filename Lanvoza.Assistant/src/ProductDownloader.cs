@@ -109,55 +109,55 @@ namespace Lanvoza.Assistant
         public void StartDownload()
         {
             WebClient client = ShopHelper.CreateWebClient(this.CurrentShop);
-            DataTable dataTable = this.ProductSet.Tables[0];
-            DataTable dataTable2 = this.ProductSet.Tables[1];
-            DataTable dataTable3 = this.ProductSet.Tables[2];
-            DataTable dataTable4 = this.ProductSet.Tables[3];
-            foreach (DataRow dataRow in dataTable.Rows)
+            DataTable productTable = this.ProductSet.Tables[0];
+            DataTable skuTable = this.ProductSet.Tables[1];
+            DataTable attributeTable = this.ProductSet.Tables[2];
+            DataTable imageTable = this.ProductSet.Tables[3];
+            foreach (DataRow productRow in productTable.Rows)
             {
-                dataRow.BeginEdit();
+                productRow.BeginEdit();
                 // A DBNull URL is left as it is; otherwise the stored value becomes whatever
                 // DownloadImage returns.
-                if (!(dataRow["InFocusImageUrl"] is DBNull))
+                if (!(productRow["InFocusImageUrl"] is DBNull))
                 {
-                    dataRow["InFocusImageUrl"] = ShopHelper.DownloadImage(client, this.CurrentShop, (string)dataRow["InFocusImageUrl"]);
+                    productRow["InFocusImageUrl"] = ShopHelper.DownloadImage(client, this.CurrentShop, (string)productRow["InFocusImageUrl"]);
                 }
-                dataRow.AcceptChanges();
-                dataRow.EndEdit();
+                productRow.AcceptChanges();
+                productRow.EndEdit();
                 // Builds a filter such as "ProductId = 42" to pick this product's image rows from
                 // the fourth table; these image steps sit outside the try below, so an exception
                 // here ends the loop without raising Finished.
-                DataRow[] array = dataTable4.Select("ProductId = " + Convert.ToInt32(dataRow["ProductId"]));
-                for (int i = 0; i < array.Length; i++)
+                DataRow[] imageRows = imageTable.Select("ProductId = " + Convert.ToInt32(productRow["ProductId"]));
+                for (int i = 0; i < imageRows.Length; i++)
                 {
-                    DataRow dataRow2 = array[i];
-                    dataRow2.BeginEdit();
-                    if (!(dataRow2["ImageUrl"] is DBNull))
+                    DataRow imageRow = imageRows[i];
+                    imageRow.BeginEdit();
+                    if (!(imageRow["ImageUrl"] is DBNull))
                     {
-                        dataRow2["ImageUrl"] = ShopHelper.DownloadImage(client, this.CurrentShop, (string)dataRow2["ImageUrl"]);
+                        imageRow["ImageUrl"] = ShopHelper.DownloadImage(client, this.CurrentShop, (string)imageRow["ImageUrl"]);
                     }
-                    dataRow2.AcceptChanges();
-                    dataRow2.EndEdit();
+                    imageRow.AcceptChanges();
+                    imageRow.EndEdit();
                 }
-                dataRow["Description"] = dataRow["Description"].ToString().Replace("src=\"/Storage/", "src=\"http://" + this.CurrentShop.DomainName + "/Storage/");
+                productRow["Description"] = productRow["Description"].ToString().Replace("src=\"/Storage/", "src=\"http://" + this.CurrentShop.DomainName + "/Storage/");
                 try
                 {
                     // A false result and an exception are reported the same way, with the counter
                     // incremented and the same fixed reason sent along with ProductName.
-                    if (ShopHelper.DownloaderProduct(dataRow, dataTable2, dataTable3, dataTable4, this.CurrentShop.ShopName))
+                    if (ShopHelper.DownloaderProduct(productRow, skuTable, attributeTable, imageTable, this.CurrentShop.ShopName))
                     {
                         this.itemDownloaded?.Invoke();
                     }
                     else
                     {
                         this.numberFailed++;
-                        this.itemDownloadFailed?.Invoke((string)dataRow["ProductName"], "将商品信息保存的到本地时失败");
+                        this.itemDownloadFailed?.Invoke((string)productRow["ProductName"], "将商品信息保存的到本地时失败");
                     }
                 }
                 catch (Exception)
                 {
                     this.numberFailed++;
-                    this.itemDownloadFailed?.Invoke((string)dataRow["ProductName"], "将商品信息保存的到本地时失败");
+                    this.itemDownloadFailed?.Invoke((string)productRow["ProductName"], "将商品信息保存的到本地时失败");
                 }
             }
             // Raised once, after the last row, with the running failure total.
