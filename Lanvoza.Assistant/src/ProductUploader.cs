@@ -20,7 +20,7 @@ namespace Lanvoza.Assistant
         private IContainer components;
         public Thread UploadThread;
         public delegate void ItemUploadFailedHandler(int productId, string productName);
-        private ItemUploadFailedHandler ItemUploadFailedEvent;
+        private ItemUploadFailedHandler itemUploadFailed;
         /// <summary>
         /// 定义上传失败时需要执行的事件
         /// </summary>
@@ -29,16 +29,16 @@ namespace Lanvoza.Assistant
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                ItemUploadFailedEvent += value;
+                itemUploadFailed += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                ItemUploadFailedEvent -= value;
+                itemUploadFailed -= value;
             }
         }
         public delegate void ItemUploadedHandler(int productId, string productName);
-        private ItemUploadedHandler ItemUploadedEvent;
+        private ItemUploadedHandler itemUploaded;
         /// <summary>
         /// 定义上传成功时需要执行的事件
         /// </summary>
@@ -47,16 +47,16 @@ namespace Lanvoza.Assistant
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                ItemUploadedEvent += value;
+                itemUploaded += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                ItemUploadedEvent -= value;
+                itemUploaded -= value;
             }
         }
         public delegate void FinishedHandler(int numberFailed);
-        private FinishedHandler FinishedEvent;
+        private FinishedHandler finished;
         /// <summary>
         /// 定义结束时需要执行的事件
         /// </summary>
@@ -65,12 +65,12 @@ namespace Lanvoza.Assistant
             [MethodImpl(MethodImplOptions.Synchronized)]
             add
             {
-                FinishedEvent += value;
+                finished += value;
             }
             [MethodImpl(MethodImplOptions.Synchronized)]
             remove
             {
-                FinishedEvent -= value;
+                finished -= value;
             }
         }
         public DataRow[] Products = null;
@@ -122,9 +122,9 @@ namespace Lanvoza.Assistant
                         string imgThumbs = ShopHelper.UploadProductImage(lanvozaServ, (string)row["InFocusImageUrl"]);
                         if (!string.IsNullOrEmpty(imgThumbs))
                         {
-                            var imgThumbsStr = imgThumbs.Split('|');
-                            row["InFocusImageUrl"] = imgThumbsStr[0].Substring(imgThumbsStr[0].IndexOf('=') + 1);
-                            row["ThumbnailsUrl"] = imgThumbsStr[1].Substring(imgThumbsStr[1].IndexOf('=') + 1);
+                            var imgThumbsParts = imgThumbs.Split('|');
+                            row["InFocusImageUrl"] = imgThumbsParts[0].Substring(imgThumbsParts[0].IndexOf('=') + 1);
+                            row["ThumbnailsUrl"] = imgThumbsParts[1].Substring(imgThumbsParts[1].IndexOf('=') + 1);
 
                         }
                         else
@@ -162,41 +162,41 @@ namespace Lanvoza.Assistant
                     if (ProductAttributes.ContainsKey(Convert.ToInt32(row["ProductId"])))
                         productAttributes = ProductAttributes[Convert.ToInt32(row["ProductId"])];
 
-                    string productInfo = this.GetPorductInfo(row);
+                    string productInfo = this.GetProductInfo(row);
 
                     if (from != ProductFrom.DownLoad)
                     {
                         // 调用Agent的UploadProduct上传产品信息
                         if (lanvozaServ.UploadProduct(productInfo, productskus, productAttributes, productImages))
-                            this.ItemUploadedEvent?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
+                            this.itemUploaded?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                         else
                         {
                             numberFailed += 1;
-                            this.ItemUploadFailedEvent?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
+                            this.itemUploadFailed?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                         }
                     }
                     else   // 对从网店下载的产品则调用UpdateProduct更新产品
                     {
                         if (lanvozaServ.UpdateProduct(productInfo, productskus, productAttributes, productImages))
-                            this.ItemUploadedEvent?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
+                            this.itemUploaded?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                         else
                         {
                             numberFailed += 1;
-                            this.ItemUploadFailedEvent?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
+                            this.itemUploadFailed?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                         }
                     }
                 }
                 catch (Exception)
                 {
                     numberFailed += 1;
-                    this.ItemUploadFailedEvent?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
+                    this.itemUploadFailed?.Invoke(Convert.ToInt32(row["ProductId"]), (string)row["ProductName"]);
                 }
             }
 
-            this.FinishedEvent?.Invoke(numberFailed);
+            this.finished?.Invoke(numberFailed);
         }
 
-        private string GetPorductInfo(DataRow productRow)
+        private string GetProductInfo(DataRow productRow)
         {
             StringBuilder sbProductInfo = new StringBuilder();
             sbProductInfo.AppendFormat("CategoryId={0}", (int)productRow["CategoryId"]).AppendLine();
