@@ -41,12 +41,12 @@ namespace Lanvoza.Assistant.Agent
             lanvozaService.SetClientCredential<UsernameToken>(credential);
             if ((proxy != null) && proxy.UseProxy)
             {
-                WebProxy proxy2 = new WebProxy(proxy.Host, proxy.Port);
+                WebProxy webProxy = new WebProxy(proxy.Host, proxy.Port);
                 if (proxy.NeedLogin)
                 {
-                    proxy2.Credentials = new NetworkCredential(proxy.Username, proxy.Password);
+                    webProxy.Credentials = new NetworkCredential(proxy.Username, proxy.Password);
                 }
-                lanvozaService.Proxy = proxy2;
+                lanvozaService.Proxy = webProxy;
             }
             else
             {
