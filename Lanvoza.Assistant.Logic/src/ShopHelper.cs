@@ -196,14 +196,14 @@ namespace Lanvoza.Assistant.Logic
             {
                 FileInfo file = new FileInfo(inFocusImageUrl);
 
-                string fileName = Guid.NewGuid().ToString("N", CultureInfo.InvariantCulture) + ".jpg";
-                string filename = "";
+                string imageName = Guid.NewGuid().ToString("N", CultureInfo.InvariantCulture) + ".jpg";
+                string destFilename = "";
                 if (file.Name.ToLower().EndsWith(""))
-                    filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopName + "/images/" + fileName;
+                    destFilename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopName + "/images/" + imageName;
 
-                File.Copy(inFocusImageUrl, filename, true);
+                File.Copy(inFocusImageUrl, destFilename, true);
 
-                product.InFocusImageUrl = product.ThumbnailsUrl = filename;
+                product.InFocusImageUrl = product.ThumbnailsUrl = destFilename;
             }
             else
                 product.InFocusImageUrl = product.ThumbnailsUrl = string.Empty;
@@ -217,14 +217,14 @@ namespace Lanvoza.Assistant.Logic
             {
                 FileInfo file = new FileInfo(product.InFocusImageUrl);
 
-                string fileName = Guid.NewGuid().ToString("N", CultureInfo.InvariantCulture) + ".jpg";
-                string filename = "";
+                string imageName = Guid.NewGuid().ToString("N", CultureInfo.InvariantCulture) + ".jpg";
+                string destFilename = "";
                 if (file.Name.ToLower().EndsWith(""))
-                    filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopName + "/images/" + fileName;
+                    destFilename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopName + "/images/" + imageName;
 
-                File.Copy(product.InFocusImageUrl, filename, true);
+                File.Copy(product.InFocusImageUrl, destFilename, true);
 
-                product.InFocusImageUrl = product.ThumbnailsUrl = filename;
+                product.InFocusImageUrl = product.ThumbnailsUrl = destFilename;
             }
             else
                 product.InFocusImageUrl = product.ThumbnailsUrl = string.Empty;
@@ -242,12 +242,12 @@ namespace Lanvoza.Assistant.Logic
                     {
                         FileInfo file = new FileInfo(imagePath);
 
-                        string fileName = Guid.NewGuid().ToString("N", CultureInfo.InvariantCulture) + ".jpg";
-                        string filename = "";
+                        string imageName = Guid.NewGuid().ToString("N", CultureInfo.InvariantCulture) + ".jpg";
+                        string destFilename = "";
                         if (file.Name.ToLower().EndsWith(""))
-                            filename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopName + "/images/" + fileName;
+                            destFilename = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "shop/" + shopName + "/images/" + imageName;
 
-                        product.InFocusImageUrl = filename;
+                        product.InFocusImageUrl = destFilename;
                     }
 
                     File.Copy(imagePath, product.InFocusImageUrl, true);
@@ -410,7 +410,7 @@ namespace Lanvoza.Assistant.Logic
             return ShopProvider.GetCategories(shopName);
         }
 
-        private static void AddChildCategories(IList<CategoryInfo> ds, DataTable categories, int parentCategoryId, string s)
+        private static void AddChildCategories(IList<CategoryInfo> dataSource, DataTable categories, int parentCategoryId, string indent)
         {
             DataRow[] childCategories = categories.Select("ParentCategoryId = " + parentCategoryId, "DisplaySequence ASC");
             if (childCategories == null || childCategories.Length == 0)
@@ -418,28 +418,28 @@ namespace Lanvoza.Assistant.Logic
 
             foreach (DataRow childCategory in childCategories)
             {
-                ds.Add(new CategoryInfo(Convert.ToInt32(childCategory["CategoryId"]), s + (string)childCategory["CategoryName"]));
+                dataSource.Add(new CategoryInfo(Convert.ToInt32(childCategory["CategoryId"]), indent + (string)childCategory["CategoryName"]));
 
-                AddChildCategories(ds, categories, Convert.ToInt32(childCategory["CategoryId"]), s + "    ");
+                AddChildCategories(dataSource, categories, Convert.ToInt32(childCategory["CategoryId"]), indent + "    ");
             }
         }
 
         public static IList<CategoryInfo> GetCategoryDatasource(string shopName, string allCategoryName)
         {
-            IList<CategoryInfo> ds = new List<CategoryInfo>();
+            IList<CategoryInfo> dataSource = new List<CategoryInfo>();
 
-            ds.Add(new CategoryInfo(0, allCategoryName));
+            dataSource.Add(new CategoryInfo(0, allCategoryName));
 
             DataTable categories = GetCategories(shopName);
             DataRow[] rootCategories = categories.Select("Depth = 1", "DisplaySequence ASC");
             foreach (DataRow category in rootCategories)
             {
-                ds.Add(new CategoryInfo(Convert.ToInt32(category["CategoryId"]), (string)category["CategoryName"]));
+                dataSource.Add(new CategoryInfo(Convert.ToInt32(category["CategoryId"]), (string)category["CategoryName"]));
 
-                AddChildCategories(ds, categories, Convert.ToInt32(category["CategoryId"]), "    ");
+                AddChildCategories(dataSource, categories, Convert.ToInt32(category["CategoryId"]), "    ");
             }
 
-            return ds;
+            return dataSource;
         }
 
         public static void UpdateSuppliers(DataSet supplierSet, string shopName)
@@ -524,7 +524,7 @@ namespace Lanvoza.Assistant.Logic
             return client;
         }
 
-        public static string UploadProductImage(LanvozaService hs, string filepath)
+        public static string UploadProductImage(LanvozaService service, string filepath)
         {
             if (string.IsNullOrEmpty(filepath) || !File.Exists(filepath))
                 return string.Empty;
@@ -536,7 +536,7 @@ namespace Lanvoza.Assistant.Logic
                     byte[] buffer = new byte[fileStream.Length];
                     fileStream.Read(buffer, 0, (int)fileStream.Length);
 
-                    return hs.UploadProductImage(buffer, filepath.Substring(filepath.LastIndexOf("/") + 1));
+                    return service.UploadProductImage(buffer, filepath.Substring(filepath.LastIndexOf("/") + 1));
                 }
             }
             catch
@@ -545,7 +545,7 @@ namespace Lanvoza.Assistant.Logic
             }
         }
 
-        public static string UploadAlbumImage(LanvozaService hs, string filepath)
+        public static string UploadAlbumImage(LanvozaService service, string filepath)
         {
             if (string.IsNullOrEmpty(filepath) || !File.Exists(filepath))
                 return string.Empty;
@@ -557,7 +557,7 @@ namespace Lanvoza.Assistant.Logic
                     byte[] buffer = new byte[fileStream.Length];
                     fileStream.Read(buffer, 0, (int)fileStream.Length);
 
-                    return hs.UploadAlbumImage(buffer, filepath.Substring(filepath.LastIndexOf("/") + 1));
+                    return service.UploadAlbumImage(buffer, filepath.Substring(filepath.LastIndexOf("/") + 1));
                 }
             }
             catch
