@@ -5,12 +5,12 @@ namespace Lanvoza.Assistant.Common
     /// </summary>
     public class ProductQuery
     {
-        private string producName;
+        private string productName;
 
         public string ProductName
         {
-            get { return producName; }
-            set { producName = value; }
+            get { return productName; }
+            set { productName = value; }
         }
         private string sku;
 
