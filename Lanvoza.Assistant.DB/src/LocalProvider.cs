@@ -177,7 +177,7 @@ namespace Lanvoza.Assistant.DB
         {
             System.Data.OleDb.OleDbConnection conn = ConnectionHelper.GetSystemConnection();
             System.Data.OleDb.OleDbCommand oledbCommand = new System.Data.OleDb.OleDbCommand();
-            Dictionary<string, ShopInfo> list = new Dictionary<string, ShopInfo>();
+            Dictionary<string, ShopInfo> shops = new Dictionary<string, ShopInfo>();
 
             oledbCommand.CommandType = CommandType.Text;
             oledbCommand.CommandText = "SELECT * FROM Shop";
@@ -187,13 +187,13 @@ namespace Lanvoza.Assistant.DB
 
             using( OleDbDataReader reader = oledbCommand.ExecuteReader( CommandBehavior.CloseConnection ) ) {
                 while( reader.Read( ) ) {
-                    list.Add( ( string )reader[ "ShopName" ] , PopulateShop( reader ) );
+                    shops.Add( ( string )reader[ "ShopName" ] , PopulateShop( reader ) );
                 }
             }
 
             conn.Close();
 
-            return list;
+            return shops;
         }
 
         private static ShopInfo PopulateShop(OleDbDataReader reader)
@@ -257,8 +257,8 @@ namespace Lanvoza.Assistant.DB
             try
             {
                 conn.Open();
-                object obj = oledbCommand.ExecuteScalar();
-                return obj != null && obj != DBNull.Value;
+                object managerId = oledbCommand.ExecuteScalar();
+                return managerId != null && managerId != DBNull.Value;
             }
             finally
             {
