@@ -253,9 +253,9 @@ namespace Lanvoza.Assistant.Tests
             Assert.Equal(0, ShopHelper.UpdatePrice(ids, "SalePrice", "CostPrice", "/", 0m, this.shop.Name));
             Assert.Equal(3.33m, this.Get(a).SalePrice);
 
-            Assert.Equal(2, ShopHelper.UpdateNewPirce(ids, "CostPrice", 7.25m, this.shop.Name));
+            Assert.Equal(2, ShopHelper.UpdateNewPrice(ids, "CostPrice", 7.25m, this.shop.Name));
             Assert.Equal(7.25m, this.Get(b).CostPrice);
-            Assert.Equal(0, ShopHelper.UpdateNewPirce(ids, "Weight", 1m, this.shop.Name));
+            Assert.Equal(0, ShopHelper.UpdateNewPrice(ids, "Weight", 1m, this.shop.Name));
         }
 
         [Fact]

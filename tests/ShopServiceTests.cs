@@ -153,7 +153,7 @@ namespace Lanvoza.Assistant.Tests
                 DataTable images = Table("ProductImages", "ImageUrl", typeof(string));
                 images.Rows.Add(1, album);
                 DateTime added = new DateTime(2024, 7, 8, 9, 10, 11);
-                // The lines as ProductUploader.GetPorductInfo writes them (values in the current culture).
+                // The lines as ProductUploader.GetProductInfo writes them (values in the current culture).
                 string info = string.Format("CategoryId=5\nTypeId=2\nProductId=\nBrandId=2\nSKU=UP-77\nSupplierId=2\nProductName=上传的包\n"
                     + "Description=第一行\\r\\n第二行\nInFocusImageUrl={0}\nThumbnailsUrl={0}\nRecommended=true\nLatest=false\nHotsale=false\n"
                     + "SpecialOffer=false\nSalePrice={1}\nWeight=500\nStock=3\nVistiCounts=0\nDisplaySequence=9\nAddedDate={2}\nUpselling=true",

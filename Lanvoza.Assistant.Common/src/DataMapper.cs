@@ -5,7 +5,7 @@ namespace Lanvoza.Assistant.Common
 {
     public class DataMapper
     {
-        public static ProductInfo PopupProduct(IDataRecord reader)
+        public static ProductInfo PopulateProduct(IDataRecord reader)
         {
             if (reader == null)
                 return null;

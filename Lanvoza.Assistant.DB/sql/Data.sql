@@ -1,7 +1,7 @@
 -- template/Data.mdb: one shop's database; creating a shop copies it to shop/<ShopName>/Data.mdb.
 -- template/Template.mdb, made from this script too, is the product file that "export to mall"
--- (ShopProvider.SaveToLanvozaDBM) fills and "import from mall" reads back: its Products table.
--- Products holds the columns DataMapper.PopupProduct reads (DataFrom = ProductFrom, DataFromId =
+-- (ShopProvider.SaveToLanvozaMDB) fills and "import from mall" reads back: its Products table.
+-- Products holds the columns DataMapper.PopulateProduct reads (DataFrom = ProductFrom, DataFromId =
 -- the shop's own id of a downloaded product, '' for the others); the lookup tables hold what the
 -- shop's web service hands out; ProductSKUs, ProductAttributes and ProductImages hang off ProductId.
 CREATE TABLE [Products] (

@@ -29,7 +29,7 @@ namespace Lanvoza.Assistant.DB
             return string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Persist Security Info=False;",mdbPath);
         }
 
-        public static string GetFileConnectionSgring(string fileName)
+        public static string GetFileConnectionString(string fileName)
         {
             return string.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Persist Security Info=False;", fileName);
         }

@@ -20,7 +20,7 @@ namespace Lanvoza.Assistant.DB
         }
 
         /// <summary>
-        /// Products 表中除 ProductId 外的列，即 DataMapper.PopupProduct 读取的列
+        /// Products 表中除 ProductId 外的列，即 DataMapper.PopulateProduct 读取的列
         /// </summary>
         private static readonly string[] ProductColumns = new string[] { "CategoryId", "TypeId", "BrandId", "SKU", "SupplierId", "ProductName", "ShortDescription", "Unit", "Weight", "Description", "Title", "Meta_Description", "Meta_Keywords", "ThumbnailsUrl", "InFocusImageUrl", "Recommended", "Hotsale", "Latest", "SpecialOffer", "CostPrice", "MarketPrice", "SalePrice", "Upselling", "Stock", "QuantityLimit", "MinQuantity", "AddedDate", "VistiCounts", "DisplaySequence", "DataFrom", "DataFromId" };
 
@@ -43,7 +43,7 @@ namespace Lanvoza.Assistant.DB
             {
                 while (reader != null && reader.Read())
                 {
-                    products.Add(DataMapper.PopupProduct(reader));
+                    products.Add(DataMapper.PopulateProduct(reader));
                 }
             }
 
@@ -130,7 +130,7 @@ namespace Lanvoza.Assistant.DB
             {
                 if (reader != null && reader.Read())
                 {
-                    product = DataMapper.PopupProduct(reader);
+                    product = DataMapper.PopulateProduct(reader);
                 }
             }
 
@@ -289,9 +289,9 @@ namespace Lanvoza.Assistant.DB
         /// <summary>
         /// 将商品写入导出的数据文件（Template.mdb 的副本），商品图片复制到 imagePath，数据文件中记录复制后的图片路径
         /// </summary>
-        public static void SaveToLanvozaDBM(string shopName, IList<int> exportProducts, string dataFileName, string imagePath)
+        public static void SaveToLanvozaMDB(string shopName, IList<int> exportProducts, string dataFileName, string imagePath)
         {
-            string connectionString = ConnectionHelper.GetFileConnectionSgring(dataFileName);
+            string connectionString = ConnectionHelper.GetFileConnectionString(dataFileName);
             foreach (int productId in exportProducts)
             {
                 ProductInfo product = GetProductDetails(shopName, productId);
@@ -546,7 +546,7 @@ namespace Lanvoza.Assistant.DB
             return UpdateProducts(shopName, productIds, string.Format("{0} = Round({1} {2} @Data, 2)", updatePriceType, priceType, computerType), priceType + " IS NOT NULL", new OleDbParameter("@Data", data));
         }
 
-        public static int UpdateNewPirce(IList<int> productIds, string updatePriceType, decimal newData, string shopName)
+        public static int UpdateNewPrice(IList<int> productIds, string updatePriceType, decimal newData, string shopName)
         {
             if (Array.IndexOf(PriceColumns, updatePriceType) < 0)
             {

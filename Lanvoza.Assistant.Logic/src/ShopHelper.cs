@@ -19,7 +19,7 @@ namespace Lanvoza.Assistant.Logic
 
         public static IList<ProductInfo> GetFileProducts(string fileName)
         {
-            return ShopProvider.GetProducts(ConnectionHelper.GetFileConnectionSgring(fileName));
+            return ShopProvider.GetProducts(ConnectionHelper.GetFileConnectionString(fileName));
         }
 
         public static void SaveToLanvozaMDB(string shopName, IList<int> exportProducts, string exportPath,
@@ -51,7 +51,7 @@ namespace Lanvoza.Assistant.Logic
                 writer.Flush();
             }
 
-            ShopProvider.SaveToLanvozaDBM(shopName, exportProducts, dataFileName, imagePath);
+            ShopProvider.SaveToLanvozaMDB(shopName, exportProducts, dataFileName, imagePath);
         }
 
         public static void SaveToTaobaoCSV(TaobaoSettings settings, string shopName, IList<int> exportProducts, string exportPath,
@@ -331,9 +331,9 @@ namespace Lanvoza.Assistant.Logic
         {
             return ShopProvider.UpdatePrice(productIds, updatePriceType, priceType, computerType, data, shopName);
         }
-		public static int UpdateNewPirce(IList<int> productIds, string updatePriceType, decimal newData, string shopName)
+		public static int UpdateNewPrice(IList<int> productIds, string updatePriceType, decimal newData, string shopName)
 		{
-			return ShopProvider.UpdateNewPirce(productIds, updatePriceType, newData,  shopName);
+			return ShopProvider.UpdateNewPrice(productIds, updatePriceType, newData,  shopName);
 		}
 
         public static int UpdateWeight(IList<int> productIds, int? newData, decimal data, ComputerType computerType, string shopName)

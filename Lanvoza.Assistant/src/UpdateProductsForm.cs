@@ -541,8 +541,8 @@ namespace Lanvoza.Assistant
                     MessageBox.Show("新商品成本价应输入实数", "批量修改", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return 0;
                 }
-                // New-value mode sends the parsed decimal straight to ShopHelper.UpdateNewPirce.
-                return ShopHelper.UpdateNewPirce(productList, updatePriceType, Convert.ToDecimal(txtNewData.Text),this.currentShopname);
+                // New-value mode sends the parsed decimal straight to ShopHelper.UpdateNewPrice.
+                return ShopHelper.UpdateNewPrice(productList, updatePriceType, Convert.ToDecimal(txtNewData.Text),this.currentShopname);
             }
             else
             {
