@@ -42,8 +42,8 @@ namespace Lanvoza.Assistant.Tests
         [InlineData(UpdateType.Upselling, "toolUpselling_Click", true)]
         [InlineData(UpdateType.Latest, "toolLatest_Click", true)]
         [InlineData(UpdateType.Hotsale, "toolHotsale_Click", true)]
-        [InlineData(UpdateType.Recommended, "tollRecommended_Click", true)]
-        [InlineData(UpdateType.SpecialOffer, "tollSpecialOffer_Click", true)]
+        [InlineData(UpdateType.Recommended, "toolRecommended_Click", true)]
+        [InlineData(UpdateType.SpecialOffer, "toolSpecialOffer_Click", true)]
         public void BulkUpdateChangesTheCheckedProducts(UpdateType type, string menuItem, object expected)
         {
             object before = Value(ShopHelper.GetProduct(this.other, this.shop.Name), type);

@@ -36,7 +36,7 @@ namespace Lanvoza.Assistant
         /// </summary>
         protected PictureBox pictureProduct;
         private Button btnDeleteImage;
-        private Button btnOenDialog;
+        private Button btnOpenDialog;
         private GroupBox groupBox3;
         protected CheckBox chkSpecialOffer;
         protected CheckBox chkRecommended;
@@ -89,7 +89,7 @@ namespace Lanvoza.Assistant
         /// call rather than from a text box.
         /// </summary>
         protected WebBrowser webBrowserProductDescription;
-        private Button btnCannel;
+        private Button btnCancel;
 
         /// <summary>
         /// 店铺名称
@@ -142,7 +142,7 @@ namespace Lanvoza.Assistant
             this.groupBox4 = new GroupBox();
             this.pictureProduct = new PictureBox();
             this.btnDeleteImage = new Button();
-            this.btnOenDialog = new Button();
+            this.btnOpenDialog = new Button();
             this.groupBox3 = new GroupBox();
             this.chkSpecialOffer = new CheckBox();
             this.chkRecommended = new CheckBox();
@@ -187,7 +187,7 @@ namespace Lanvoza.Assistant
             this.txtShortDescription = new TextBox();
             this.openImageDialog = new OpenFileDialog();
             this.btnSave = new Button();
-            this.btnCannel = new Button();
+            this.btnCancel = new Button();
             this.tabControl1.SuspendLayout();
             this.tabPage1.SuspendLayout();
             this.groupBox4.SuspendLayout();
@@ -222,7 +222,7 @@ namespace Lanvoza.Assistant
             // groupBox4
             this.groupBox4.Controls.Add(this.pictureProduct);
             this.groupBox4.Controls.Add(this.btnDeleteImage);
-            this.groupBox4.Controls.Add(this.btnOenDialog);
+            this.groupBox4.Controls.Add(this.btnOpenDialog);
             this.groupBox4.Location = new Point(363, 12);
             this.groupBox4.Name = "groupBox4";
             this.groupBox4.Size = new Size(327, 187);
@@ -243,14 +243,14 @@ namespace Lanvoza.Assistant
             this.btnDeleteImage.Text = "X";
             this.btnDeleteImage.UseVisualStyleBackColor = true;
             this.btnDeleteImage.Click += new EventHandler(this.btnDeleteImage_Click);
-            // btnOenDialog
-            this.btnOenDialog.Location = new Point(271, 66);
-            this.btnOenDialog.Name = "btnOenDialog";
-            this.btnOenDialog.Size = new Size(34, 23);
-            this.btnOenDialog.TabIndex = 0;
-            this.btnOenDialog.Text = "...";
-            this.btnOenDialog.UseVisualStyleBackColor = true;
-            this.btnOenDialog.Click += new EventHandler(this.btnOenDialog_Click);
+            // btnOpenDialog
+            this.btnOpenDialog.Location = new Point(271, 66);
+            this.btnOpenDialog.Name = "btnOpenDialog";
+            this.btnOpenDialog.Size = new Size(34, 23);
+            this.btnOpenDialog.TabIndex = 0;
+            this.btnOpenDialog.Text = "...";
+            this.btnOpenDialog.UseVisualStyleBackColor = true;
+            this.btnOpenDialog.Click += new EventHandler(this.btnOpenDialog_Click);
             // groupBox3
             this.groupBox3.Controls.Add(this.chkSpecialOffer);
             this.groupBox3.Controls.Add(this.chkRecommended);
@@ -582,19 +582,19 @@ namespace Lanvoza.Assistant
             this.btnSave.Text = "保存";
             this.btnSave.UseVisualStyleBackColor = true;
             this.btnSave.Click += new EventHandler(this.btnSave_Click);
-            // btnCannel
-            this.btnCannel.Location = new Point(380, 488);
-            this.btnCannel.Name = "btnCannel";
-            this.btnCannel.Size = new Size(75, 23);
-            this.btnCannel.TabIndex = 2;
-            this.btnCannel.Text = "取消";
-            this.btnCannel.UseVisualStyleBackColor = true;
-            this.btnCannel.Click += new EventHandler(this.btnCannel_Click);
+            // btnCancel
+            this.btnCancel.Location = new Point(380, 488);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new Size(75, 23);
+            this.btnCancel.TabIndex = 2;
+            this.btnCancel.Text = "取消";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
             // AddProductForm
             base.AutoScaleDimensions = new SizeF(6f, 12f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.ClientSize = new Size(705, 524);
-            base.Controls.Add(this.btnCannel);
+            base.Controls.Add(this.btnCancel);
             base.Controls.Add(this.btnSave);
             base.Controls.Add(this.tabControl1);
             this.MaximumSize = new Size(713, 5390);
@@ -661,7 +661,7 @@ namespace Lanvoza.Assistant
         /// </summary>
         /// <param name="sender">引发事件的对象</param>
         /// <param name="e">选择图片事件</param>
-        private void btnOenDialog_Click(object sender, EventArgs e)
+        private void btnOpenDialog_Click(object sender, EventArgs e)
         {
             // The text before '|' is what the dialog shows; the part after it is the
             // semicolon-separated list of patterns that are actually matched.
@@ -929,7 +929,7 @@ namespace Lanvoza.Assistant
         /// </summary>
         /// <param name="sender">引发事件的对象</param>
         /// <param name="e">取消事件</param>
-        private void btnCannel_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             // Closes without any save; nothing entered is stored.
             base.Close();

@@ -59,8 +59,8 @@ namespace Lanvoza.Assistant
             this.toolUpselling = new System.Windows.Forms.ToolStripMenuItem();
             this.toolLatest = new System.Windows.Forms.ToolStripMenuItem();
             this.toolHotsale = new System.Windows.Forms.ToolStripMenuItem();
-            this.tollRecommended = new System.Windows.Forms.ToolStripMenuItem();
-            this.tollSpecialOffer = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolRecommended = new System.Windows.Forms.ToolStripMenuItem();
+            this.toolSpecialOffer = new System.Windows.Forms.ToolStripMenuItem();
             this.deleteButton = new System.Windows.Forms.ToolStripSplitButton();
             this.deleteJustProductMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.productAndImageMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -354,8 +354,8 @@ namespace Lanvoza.Assistant
             this.toolUpselling,
             this.toolLatest,
             this.toolHotsale,
-            this.tollRecommended,
-            this.tollSpecialOffer});
+            this.toolRecommended,
+            this.toolSpecialOffer});
             this.toolUpdateProducts.Image = ((System.Drawing.Image)(resources.GetObject("toolUpdateProducts.Image")));
             this.toolUpdateProducts.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
             this.toolUpdateProducts.ImageTransparentColor = System.Drawing.Color.Magenta;
@@ -425,19 +425,19 @@ namespace Lanvoza.Assistant
             this.toolHotsale.Text = "是否热卖";
             this.toolHotsale.Click += new System.EventHandler(this.toolHotsale_Click);
             // 
-            // tollRecommended
+            // toolRecommended
             // 
-            this.tollRecommended.Name = "tollRecommended";
-            this.tollRecommended.Size = new System.Drawing.Size(118, 22);
-            this.tollRecommended.Text = "是否推荐";
-            this.tollRecommended.Click += new System.EventHandler(this.tollRecommended_Click);
+            this.toolRecommended.Name = "toolRecommended";
+            this.toolRecommended.Size = new System.Drawing.Size(118, 22);
+            this.toolRecommended.Text = "是否推荐";
+            this.toolRecommended.Click += new System.EventHandler(this.toolRecommended_Click);
             // 
-            // tollSpecialOffer
+            // toolSpecialOffer
             // 
-            this.tollSpecialOffer.Name = "tollSpecialOffer";
-            this.tollSpecialOffer.Size = new System.Drawing.Size(118, 22);
-            this.tollSpecialOffer.Text = "是否特价";
-            this.tollSpecialOffer.Click += new System.EventHandler(this.tollSpecialOffer_Click);
+            this.toolSpecialOffer.Name = "toolSpecialOffer";
+            this.toolSpecialOffer.Size = new System.Drawing.Size(118, 22);
+            this.toolSpecialOffer.Text = "是否特价";
+            this.toolSpecialOffer.Click += new System.EventHandler(this.toolSpecialOffer_Click);
             // 
             // deleteButton
             // 
@@ -726,7 +726,7 @@ namespace Lanvoza.Assistant
         private System.Windows.Forms.ToolStripMenuItem toolUpselling;
         private System.Windows.Forms.ToolStripMenuItem toolLatest;
         private System.Windows.Forms.ToolStripMenuItem toolHotsale;
-        private System.Windows.Forms.ToolStripMenuItem tollRecommended;
-        private System.Windows.Forms.ToolStripMenuItem tollSpecialOffer;
+        private System.Windows.Forms.ToolStripMenuItem toolRecommended;
+        private System.Windows.Forms.ToolStripMenuItem toolSpecialOffer;
     }
 }

@@ -931,7 +931,7 @@ namespace Lanvoza.Assistant
             FormFactory.ShowDialog(this, typeof(UpdateProductsForm), this.currentShopName, selectedRows, UpdateType.Hotsale);
         }
 
-        private void tollRecommended_Click(object sender, EventArgs e)
+        private void toolRecommended_Click(object sender, EventArgs e)
         {
             if (!this.IsShopLoaded)
             {
@@ -949,7 +949,7 @@ namespace Lanvoza.Assistant
             FormFactory.ShowDialog(this, typeof(UpdateProductsForm), this.currentShopName, selectedRows, UpdateType.Recommended);
         }
 
-        private void tollSpecialOffer_Click(object sender, EventArgs e)
+        private void toolSpecialOffer_Click(object sender, EventArgs e)
         {
             if (!this.IsShopLoaded)
             {

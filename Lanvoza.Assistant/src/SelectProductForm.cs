@@ -36,7 +36,7 @@ namespace Lanvoza.Assistant
         /// </summary>
         private ComboBox dropBrandCategories;
         private Button btnSearch;
-        private Button btnCannel;
+        private Button btnCancel;
 
         /// <summary>
         /// 店铺名称
@@ -82,7 +82,7 @@ namespace Lanvoza.Assistant
             this.label4 = new Label();
             this.dropBrandCategories = new ComboBox();
             this.btnSearch = new Button();
-            this.btnCannel = new Button();
+            this.btnCancel = new Button();
             this.groupBox1.SuspendLayout();
             base.SuspendLayout();
             // groupBox1
@@ -162,20 +162,20 @@ namespace Lanvoza.Assistant
             this.btnSearch.Text = "查询";
             this.btnSearch.UseVisualStyleBackColor = true;
             this.btnSearch.Click += new EventHandler(this.btnSearch_Click);
-            // btnCannel
-            this.btnCannel.Location = new Point(192, 168);
-            this.btnCannel.Name = "btnCannel";
-            this.btnCannel.Size = new Size(75, 23);
-            this.btnCannel.TabIndex = 2;
-            this.btnCannel.Text = "取消";
-            this.btnCannel.UseVisualStyleBackColor = true;
-            this.btnCannel.Click += new EventHandler(this.btnCannel_Click);
+            // btnCancel
+            this.btnCancel.Location = new Point(192, 168);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new Size(75, 23);
+            this.btnCancel.TabIndex = 2;
+            this.btnCancel.Text = "取消";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new EventHandler(this.btnCancel_Click);
             // SelectProductForm
             base.AcceptButton = this.btnSearch;
             base.AutoScaleDimensions = new SizeF(6f, 12f);
             base.AutoScaleMode = AutoScaleMode.Font;
             base.ClientSize = new Size(359, 205);
-            base.Controls.Add(this.btnCannel);
+            base.Controls.Add(this.btnCancel);
             base.Controls.Add(this.btnSearch);
             base.Controls.Add(this.groupBox1);
             base.FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -250,7 +250,7 @@ namespace Lanvoza.Assistant
         /// </summary>
         /// <param name="sender">引发事件的对象</param>
         /// <param name="e">取消事件</param>
-        private void btnCannel_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             base.Close();
         }

@@ -651,7 +651,7 @@ namespace Lanvoza.Assistant
         }
         #endregion
 
-        private void btnCannel_Click(object sender, EventArgs e)
+        private void btnCancel_Click(object sender, EventArgs e)
         {
             // Closes without an update and without reloading the owner's list.
             this.Close();
@@ -671,7 +671,7 @@ namespace Lanvoza.Assistant
         private Label label11;
         private RadioButton radNo;
         private RadioButton radYes;
-        private Button btnCannel;
+        private Button btnCancel;
         private TabPage tabPageData;
         private ComboBox cobPriceType;
         private Label lblUserFormula;
@@ -723,7 +723,7 @@ namespace Lanvoza.Assistant
             this.radNo = new System.Windows.Forms.RadioButton();
             this.radYes = new System.Windows.Forms.RadioButton();
             this.btnSave = new System.Windows.Forms.Button();
-            this.btnCannel = new System.Windows.Forms.Button();
+            this.btnCancel = new System.Windows.Forms.Button();
             this.tabControlUpdate.SuspendLayout();
             this.tabPageData.SuspendLayout();
             this.tabPageCategory.SuspendLayout();
@@ -921,22 +921,22 @@ namespace Lanvoza.Assistant
             this.btnSave.UseVisualStyleBackColor = true;
             this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             // 
-            // btnCannel
+            // btnCancel
             // 
-            this.btnCannel.Location = new System.Drawing.Point(210, 219);
-            this.btnCannel.Name = "btnCannel";
-            this.btnCannel.Size = new System.Drawing.Size(75, 23);
-            this.btnCannel.TabIndex = 2;
-            this.btnCannel.Text = "取消";
-            this.btnCannel.UseVisualStyleBackColor = true;
-            this.btnCannel.Click += new System.EventHandler(this.btnCannel_Click);
+            this.btnCancel.Location = new System.Drawing.Point(210, 219);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(75, 23);
+            this.btnCancel.TabIndex = 2;
+            this.btnCancel.Text = "取消";
+            this.btnCancel.UseVisualStyleBackColor = true;
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
             // UpdateProductsForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(393, 266);
-            this.Controls.Add(this.btnCannel);
+            this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnSave);
             this.Controls.Add(this.tabControlUpdate);
             this.Name = "UpdateProductsForm";
