@@ -52,6 +52,8 @@ namespace Lanvoza.Assistant.Tests
                 TestShop.Check(main, "甲");
                 Assert.Empty(TestShop.Drive(main, menuItem, DialogResult.OK, dialog =>
                 {
+                    // The one page the type keeps is shown.
+                    Assert.True(TestShop.Get<TabControl>(dialog, "tabControlUpdate").SelectedTab.Visible);
                     switch (type)
                     {
                         case UpdateType.Stock:

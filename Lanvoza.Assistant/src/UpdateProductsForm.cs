@@ -352,6 +352,10 @@ namespace Lanvoza.Assistant
                     break;
 
             }
+            // Mono leaves the page that becomes selected hidden when the selected page is removed;
+            // selecting it again shows it.
+            this.tabControlUpdate.SelectedIndex = -1;
+            this.tabControlUpdate.SelectedIndex = 0;
         }
         #endregion
 
