@@ -157,7 +157,7 @@ namespace Lanvoza.Assistant
                     product = new ProductInfo();
                     Random random = new Random();
                     rowNumber++;
-                    product.SKU = string.Format("{0}{1}", string.Concat(new object[] { random.Next(9).ToString(), random.Next(9), random.Next(9), random.Next(9), random.Next(9) }), rowNumber);
+                    product.SKU = string.Format("{0}{1}", random.Next(9).ToString() + random.Next(9) + random.Next(9) + random.Next(9) + random.Next(9), rowNumber);
                     product.AddedDate =  DateTime.UtcNow;
                     product.BrandId =  brandId;
                     product.CategoryId =  categoryId;
